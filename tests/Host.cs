@@ -23,6 +23,16 @@ public sealed class Host
         return this;
     }
 
+    /// <summary>A save whose stages 0 to open-1 are opened, with the hero and system fields given.</summary>
+    public Host Start(int open, string player, string system)
+    {
+        var stages = new JArray();
+        for (int i = 0; i < 40; i++) stages.Add(new JObject { ["s_pop"] = i < open ? 1 : 0, ["s_Dist"] = 0 });
+        Save("S_Stage.json", new JObject { ["Stagelist"] = stages }.ToString());
+        Save("S_Play.json", "{\"name\":\"勇者\",\"lv\":1,\"AT\":6,\"DE\":5,\"SP\":4,\"LK\":3,\"IT\":3,\"maxHP\":30,\"HP\":30," + player + "}");
+        return Save("S_system.json", "{" + system + "}");
+    }
+
     public JObject Saved(string file)
     {
         return JObject.Parse(File.ReadAllText(Path.Combine(SaveDir, file)));

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the jobs rest on, called in process on the loaded tables.</summary>
+public class RuleTests
+{
+    static RuleTests()
+    {
+        Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory("game-rules").FullName);
+        new GameObject("Data").AddComponent<Data>();
+    }
+
+    [Fact]
+    public void TablesLandInTheirFields()
+    {
+        var mushroom = Data.D_Enemy.Enlist[3];
+        Assert.Equal("キノコ", mushroom.name);
+        Assert.Equal(1, mushroom.DropItem1No);
+        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0 }, mushroom.ElementAttack);
+        Assert.Equal(new[] { -1, 0, 0, 0, 1, 0 }, mushroom.ElementResist);
+        Assert.Equal(-1, Data.D_Enemy.Enlist[2].DropItem1No);
+
+        var forest = Data.D_Stage.Stagelist[1];
+        Assert.Equal(2, forest.nextnum);
+        Assert.Equal(new[] { 2, 3 }, forest.nextId[..2]);
+        Assert.Equal(new[] { 30, 45 }, forest.ClearDist[..2]);
+        Assert.Equal(new[] { 0, 1, 2 }, forest.MonsterList[..forest.monsnum]);
+        Assert.Equal((4, 25), (forest.BossMonsterNo, forest.BossDist));
+        Assert.Equal((0, 0), (Data.D_Stage.Stagelist[0].BossMonsterNo, Data.D_Stage.Stagelist[0].BossDist));
+
+        Assert.Equal(It.type.TOOL, Data.D_Item.Itemlist[0].itype);
+        Assert.Equal(("木の剣", It.type.WEPON, It.wetype.ZAN), (Data.D_Item.Itemlist[30].name, Data.D_Item.Itemlist[30].itype, Data.D_Item.Itemlist[30].iwetype));
+        Assert.Equal(1, Data.D_Item.Itemlist[37].ElementAttack[(int)ELEMENT.FIRE]);
+        Assert.Equal(1, Data.D_Item.Itemlist[43].SkillAttack[(int)SKILL.HEAL]);
+        Assert.Equal(("木の盾", It.type.SHIELD), (Data.D_Item.Itemlist[100].name, Data.D_Item.Itemlist[100].itype));
+        Assert.Equal((1, -1), (Data.D_Item.Itemlist[106].ElementResist[(int)ELEMENT.FIRE], Data.D_Item.Itemlist[106].ElementResist[(int)ELEMENT.EARTH]));
+
+        Assert.Equal(40, Enemy.InstanceNo);
+        Assert.Equal(27, Stage.InstanceNo);
+        Assert.Equal(146, Item.InstanceNo);
+    }
+
+    [Fact]
+    public void BattleFormulas()
+    {
+        Assert.Equal(6.0, BattleCalc.atcalc(10, 5, 5), 1);
+        Assert.True(BattleCalc.atcalc(10, 5, 1) > BattleCalc.atcalc(10, 5, 8));
+        Assert.Equal(0.0, BattleCalc.hitcalc(4, 3, 0));
+        Assert.Equal(0.2, BattleCalc.hitcalc(2, 0, 4), 3);
+        Assert.True(BattleCalc.hitcalc(4, 3, 1.5) < 0);
+    }
+
+    [Fact]
+    public void OnlyConditionSkillsCanBeCancelled()
+    {
+        BattleCalc.PL.IT = 3;
+        var en = new user { IT = 10 };
+        Assert.Equal(1, BattleCalc.skillch(en, 2));
+        Assert.Equal(1, BattleCalc.skillch(en, 5));
+        Assert.Equal(0, BattleCalc.skillch(en, 0));
+        Assert.Equal(0, BattleCalc.skillch(en, 6));
+    }
+
+    [Fact]
+    public void ExpNeededGrowsWithLevel()
+    {
+        Data.D_Play.lv = 1;
+        Assert.Equal(71, MainMgr.calExp());
+        Data.D_Play.lv = 10;
+        Assert.Equal(205, MainMgr.calExp());
+    }
+
+    [Fact]
+    public void DropsFillTheFirstFreeSlots()
+    {
+        var mgr = new GameObject("MainMgr").AddComponent<MainMgr>();
+        Data.D_Play.HaveList = new int[Player.HaveMax];
+        Array.Fill(Data.D_Play.HaveList, -1);
+        Data.D_Play.HaveList[0] = 30;
+        Data.D_Play.HaveList[2] = 31;
+        mgr.tmpDroplist[0] = 0;
+        mgr.tmpDroplist[1] = 4;
+        mgr.tmpdropno = 2;
+        mgr.GetItemAddList();
+        Assert.Equal(new[] { 30, 0, 31, 4, -1 }, Data.D_Play.HaveList[..5]);
+        Assert.Equal(1, Data.system.LibraryItemChk[4]);
+        Assert.Equal(1, Data.system.LibraryItemChk[30]);
+    }
+
+    [Fact]
+    public void RunEndOpensTheStagesWhoseDistanceWasReached()
+    {
+        var mgr = new GameObject("MainMgr").AddComponent<MainMgr>();
+        mgr.BattleBar = new GameObject("BattleBar");
+        mgr.stNo = 1;
+        Data.D_Stage.Stagelist[2].s_pop = 0;
+        Data.D_Stage.Stagelist[3].s_pop = 0;
+        Data.D_Stage.NowDist = 29;
+        mgr.Runend();
+        Assert.Equal(1, Data.D_Stage.Stagelist[2].s_pop);
+        Assert.Equal(0, Data.D_Stage.Stagelist[3].s_pop);
+        Assert.Equal(Data.D_Play.maxHP, Data.D_Play.HP);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "S_Stage.json")));
+    }
+}
