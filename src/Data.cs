@@ -64,8 +64,8 @@ public class Data : MonoBehaviour {
                 {
                     tmp[i] = 0;
                 }
-                system.LibraryItemChk = tmp;
             }
+            system.LibraryItemChk = tmp;
             SaveLoad.Save();
             SaveLoad.Load();
         }

@@ -63,9 +63,9 @@ public class warehouse : MonoBehaviour
 				item.GetComponent<SellBar>().listNo = i;
 			}
 		}
-		// Each row seems to count as two children, so (childCount-1)/2 is taken as the item count.
-		havnum.text = "" + (havebox.transform.parent.childCount - 1)/2 +"/" +Player.HaveMax;
-		wahnum.text = "" + (whousebox.transform.parent.childCount - 1) / 2 + "/" + Player.wMax;
+		// The rows destroyed above stay counted until the frame ends, so the items are counted instead.
+		havnum.text = "" + System.Array.FindAll(Data.D_Play.HaveList, n => n != -1).Length +"/" +Player.HaveMax;
+		wahnum.text = "" + System.Array.FindAll(Data.D_Play.Whouse, n => n != -1).Length + "/" + Player.wMax;
 	}
 
 	public void intoWhouse()

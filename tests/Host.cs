@@ -33,6 +33,15 @@ public sealed class Host
         return Save("S_system.json", "{" + system + "}");
     }
 
+    /// <summary>The backpack field of a save: these items, then empty slots.</summary>
+    public static string Bag(params int[] items)
+    {
+        var bag = new int[100];
+        Array.Fill(bag, -1);
+        items.CopyTo(bag, 0);
+        return "\"HaveList\":[" + string.Join(",", bag) + "]";
+    }
+
     public JObject Saved(string file)
     {
         return JObject.Parse(File.ReadAllText(Path.Combine(SaveDir, file)));

@@ -104,4 +104,61 @@ public class RuleTests
         Assert.Equal(Data.D_Play.maxHP, Data.D_Play.HP);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "S_Stage.json")));
     }
+
+    [Fact]
+    public void StatsAddAllocatedPointsThenScaleByEquipment()
+    {
+        Data.D_Play.AT = 6;
+        Data.D_Play.StAT = 4;
+        Data.D_Play.StHP = 10;
+        Data.D_Play.Equip = new[] { 30, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
+        var pl = new user();
+        pl.calc();
+        Assert.Equal(11, pl.AT, 6);
+        Assert.Equal(100, pl.HP, 6);
+        Assert.Equal(100, Data.D_Play.maxHP);
+        Assert.Equal(1, pl.EqAT);
+        Assert.Equal(14, pl.SumusedStatusPoint);
+        Data.D_Play.StAT = 0;
+        Data.D_Play.StHP = 0;
+    }
+
+    [Fact]
+    public void WornItemsSetElementsSkillsAndResists()
+    {
+        Data.D_Play.Equip = new[] { 43, 106, -1, -1, -1, -1, 0, -1, -1, -1 };
+        new GameObject("T_Equip").AddComponent<T_Equip>().SkillElChange();
+        Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, Data.D_Play.ElementAttack);
+        Assert.Equal(new[] { 1, 0, -1, 0, 0, 0 }, Data.D_Play.ElementResist);
+        Assert.Equal(1, Data.D_Play.SkillAttack[(int)SKILL.HEAL]);
+        Data.D_Play.Equip = new[] { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
+    }
+
+    [Fact]
+    public void VacantSlotIsTheFirstEmptyOne()
+    {
+        Data.D_Play.HaveList = new int[Player.HaveMax];
+        Array.Fill(Data.D_Play.HaveList, 31);
+        Assert.Equal(-1, BuyMgr.SearchVacant());
+        Data.D_Play.HaveList[57] = -1;
+        Assert.Equal(57, BuyMgr.SearchVacant());
+    }
+
+    [Fact]
+    public void StoreLevelRisesPastTheSquareOfTheNextLevel()
+    {
+        var store = new GameObject("StoreLV").AddComponent<StoreLV>();
+        store.Storeslider = new GameObject("slider").AddComponent<UnityEngine.UI.Slider>();
+        store.StoreLVText = new GameObject("lv").AddComponent<UnityEngine.UI.Text>();
+        store.StoreMoneyText = new GameObject("money").AddComponent<UnityEngine.UI.Text>();
+        store.Lvup = new GameObject("Lvup");
+        Data.D_Play.StoreLV = 1;
+        Data.D_Play.SumSellMoney = 350;
+        store.plusStoreLV(50);
+        Assert.Equal(1, Data.D_Play.StoreLV);
+        store.plusStoreLV(1);
+        Assert.Equal(2, Data.D_Play.StoreLV);
+        Assert.Equal("店LV2", store.StoreLVText.text);
+        Assert.Equal("1 /500", store.StoreMoneyText.text);
+    }
 }
