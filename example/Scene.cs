@@ -477,7 +477,7 @@ public static class Scene
 
         var result = Prefab("Prefabs/ResultCanvas", "ResultCanvas");
         var rm = result.AddComponent<ResultMgr>();
-        var rf = Go("Fade", Go("Panel", result.transform).transform);
+        var rf = Go("ResultMgr.fade", Go("Panel", result.transform).transform);
         rf.AddComponent<Fade>();
         rf.AddComponent<FadeImage>();
         var window = Go("Window", rf.transform, false).transform;

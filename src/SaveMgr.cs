@@ -81,10 +81,10 @@ public class MainMgr : MonoBehaviour {
             }
             staminv -= Time.deltaTime;
         }
-        // Regains one stamina point whenever the remaining heal time drops below what the
+        // Regains one stamina point whenever the remaining heal time drops to what the
         // still-missing points need. Example: max 7, stamina 5, so (7-5-1)*180 = 180; once
-        // StaminaHealTime falls to 179 or less, stamina becomes 6.
-        if ((Data.D_Play.maxStamina - Data.D_Play.Stamina-1)* staminatime > Data.D_Play.StaminaHealTime && Data.D_Play.maxStamina > Data.D_Play.Stamina)
+        // StaminaHealTime falls to 180 or less, stamina becomes 6, and at 0 it becomes 7.
+        if ((Data.D_Play.maxStamina - Data.D_Play.Stamina-1)* staminatime >= Data.D_Play.StaminaHealTime && Data.D_Play.maxStamina > Data.D_Play.Stamina)
         {
             Data.D_Play.Stamina += 1;
         }
@@ -472,7 +472,7 @@ public class MainMgr : MonoBehaviour {
             {
                 Data.D_Play.Stamina--;
                 // Each run adds 179 seconds rather than 180, which fits the Update check that
-                // regains a point once the time drops below (missing-1)*180.
+                // regains a point once the time drops to (missing-1)*180.
                 Data.D_Play.StaminaHealTime += staminatime - 1;
             }
         }

@@ -161,4 +161,80 @@ public class RuleTests
         Assert.Equal("店LV2", store.StoreLVText.text);
         Assert.Equal("1 /500", store.StoreMoneyText.text);
     }
+
+    [Fact]
+    public void TimeAwayRefillsStamina()
+    {
+        long now = DateTime.Now.Ticks / 10000000;
+        Assert.Equal(0, SaveLoad.calcStopTime(0));
+        Assert.Equal(0, SaveLoad.calcStopTime(now + 100));
+        Assert.InRange(SaveLoad.calcStopTime(now - 100), 100, 101);
+
+        Data.system.StopTime = 0;
+        Data.D_Play.Stamina = 2;
+        Data.D_Play.StaminaHealTime = 900;
+        MainMgr.StaminaHeal();
+        Assert.Equal((2, 900), (Data.D_Play.Stamina, Data.D_Play.StaminaHealTime));
+
+        Data.system.StopTime = now - 500;
+        MainMgr.StaminaHeal();
+        Assert.Equal(4, Data.D_Play.Stamina);
+        Assert.InRange(Data.D_Play.StaminaHealTime, 399, 400);
+
+        Data.system.StopTime = now - 2000;
+        MainMgr.StaminaHeal();
+        Assert.Equal((7, 0), (Data.D_Play.Stamina, Data.D_Play.StaminaHealTime));
+    }
+
+    [Fact]
+    public void StaminaComesBackWhenTheHealTimeReachesWhatTheMissingPointsNeed()
+    {
+        var mgr = new GameObject("MainMgr").AddComponent<MainMgr>();
+        Data.D_Play.Stamina = 5;
+        Data.D_Play.StaminaHealTime = 181;
+        Engine.Send(mgr, "Update");
+        Assert.Equal(5, Data.D_Play.Stamina);
+        Data.D_Play.StaminaHealTime = 180;
+        Engine.Send(mgr, "Update");
+        Assert.Equal(6, Data.D_Play.Stamina);
+        Data.D_Play.StaminaHealTime = 0;
+        Engine.Send(mgr, "Update");
+        Assert.Equal(7, Data.D_Play.Stamina);
+    }
+
+    [Fact]
+    public void SavedClassesKeepOnlyTheirSerializedFields()
+    {
+        Data.D_Stage.Stagelist[3].s_pop = 1;
+        Data.D_Enemy.Enlist[2].s_kill = 4;
+        string stage = JsonUtility.ToJson(Data.D_Stage, true);
+        string enemy = JsonUtility.ToJson(Data.D_Enemy, false);
+        Assert.DoesNotContain("ClearDist", stage);
+        Assert.DoesNotContain("岩山のふもと", stage);
+        Assert.DoesNotContain("DropItem1No", enemy);
+        Assert.DoesNotContain("HaveMax", JsonUtility.ToJson(Data.D_Play, false));
+        Assert.Equal(1, JsonUtility.FromJson<Stage>(stage).Stagelist[3].s_pop);
+        var back = JsonUtility.FromJson<Enemy>(enemy).Enlist[2];
+        Assert.Equal((4, -1), (back.s_kill, back.DropItem1No));
+    }
+
+    [Fact]
+    public void DecorationsMoveEachFrame()
+    {
+        var parent = new GameObject("Decoration").transform;
+        var bg = new GameObject("efMoveBg.Bg").AddComponent<UnityEngine.UI.Image>();
+        bg.transform.SetParent(parent, false);
+        bg.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
+        var moving = new GameObject("efMoveBg").AddComponent<efMoveBg>();
+        moving.Bg = bg;
+        var turning = new GameObject("efRotation").AddComponent<efRotation>();
+        turning.angre = 2;
+        var blink = new GameObject("Fadeinout").AddComponent<UnityEngine.UI.Text>();
+        blink.gameObject.AddComponent<Fadeinout>();
+        for (int i = 0; i < 12; i++) Engine.Frame(1f / 60);
+        Assert.Equal(24, turning.transform.localEulerAngles.z, 3);
+        Assert.True(blink.color.a < 0.9f);
+        Assert.Equal(2, parent.childCount);
+        Assert.True(moving.Bg != bg);
+    }
 }

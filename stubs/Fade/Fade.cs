@@ -1,5 +1,6 @@
 // Stand-in for the Fade asset: Fade moves its object's IFade.Range over game time, and FadeImage
-// keeps the range and mask that its shader would draw.
+// keeps the range and mask that its shader would draw. Nothing is drawn; each finished fade is
+// logged instead.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -24,8 +25,7 @@ public class Fade : MonoBehaviour
         run++;
         if (time <= 0)
         {
-            fade.Range = to;
-            action?.Invoke();
+            Done(fade, to, action);
             return;
         }
         StartCoroutine(Moving(fade, to, time, action, run));
@@ -41,7 +41,13 @@ public class Fade : MonoBehaviour
             yield return null;
         }
         if (mine != run) yield break;
+        Done(fade, to, action);
+    }
+
+    void Done(IFade fade, float to, Action action)
+    {
         fade.Range = to;
+        Debug.Log("fade: " + name + (to > 0 ? " covered" : " uncovered"));
         action?.Invoke();
     }
 }
