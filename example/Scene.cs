@@ -149,6 +149,7 @@ public static class Scene
         var moveText = Manager<MoveText>();
         var option = Manager<Option>();
         var help = Manager<Help>();
+        var saveLoad = Manager<SaveLoad>();
 
         // The world: two background layers, scrolled by MoveBg.
         moveBg.Bg = Go("Bg", null).AddComponent<SpriteRenderer>();
@@ -394,6 +395,8 @@ public static class Scene
         var menu = Go("Menu", canvas).transform;
         Btn(menu, option, "onclic");
         for (int i = 0; i <= 5; i++) Btn(menu, help, "Onclick", i);
+        Btn(menu, saveLoad, "savepub");
+        Btn(menu, saveLoad, "loadpub");
 
         // Sound
         audio.SEaudioSource = Go("SE", audio.transform).AddComponent<AudioSource>();

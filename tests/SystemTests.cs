@@ -121,6 +121,19 @@ public class SaveTests
     }
 }
 
+public class SaveOnDemandTests
+{
+    [Fact]
+    public void LoadBringsBackWhatWasLastSaved()
+    {
+        var host = new Host().Start(1, "\"Gold\":500", "\"TutrialCheck\":35").Run("wait 1", "tap StoreLV.Tab", "tap BuyMgr.Onclick1", "wait 0.1",
+            "tap BuyBar.Onclick", "tap BuyMgr.OnclickBuyButton", "tap SaveLoad.savepub", "tap BuyBar.Onclick", "tap BuyMgr.OnclickBuyButton", "wait 0.5", "look",
+            "tap SaveLoad.loadpub", "wait 0.5", "look");
+        Assert.Contains("Display.Gold: 300 G", host.Out.Split("\n\n")[0]);
+        Assert.Contains("Display.Gold: 400 G", host.LastLook);
+    }
+}
+
 public class HudTests
 {
     [Fact]
