@@ -372,7 +372,7 @@ public static class Scene
         lib.itemname = Txt("LibMgr.itemname", lp);
         lib.img = Icon("LibMgr.img", lp);
         Copies(lp, out lib.SkIcon, out lib.ElIcon, out lib.ElRIcon);
-        var libTab = Tab("LibMgr.ToggleOn", tabs, group, lp.gameObject, lib, "ToggleOn");
+        Tab("LibMgr.ToggleOn", tabs, group, lp.gameObject, lib, "ToggleOn");
 
         var ip = Go("ItemLibrary", panels).transform;
         var itemRows = Go("Rows", ip).transform;
@@ -389,7 +389,7 @@ public static class Scene
         libItem.LK = Txt("LibItemMgr.LK", ip);
         libItem.img = Icon("LibItemMgr.img", ip);
         Copies(ip, out libItem.SkIcon, out libItem.ElIcon, out libItem.ElRIcon);
-        var itemTab = Tab("LibItemMgr.ToggleOn", tabs, group, ip.gameObject, libItem, "ToggleOn");
+        Tab("LibItemMgr.ToggleOn", tabs, group, ip.gameObject, libItem, "ToggleOn");
 
         // Menu: options and help
         var menu = Go("Menu", canvas).transform;
