@@ -27,6 +27,15 @@ public static class Scene
         return t;
     }
 
+    /// <summary>A text for each of target's Text fields, named after the field.</summary>
+    static void Texts(Component target, Transform parent, params string[] fields)
+    {
+        foreach (var f in fields)
+        {
+            target.GetType().GetField(f).SetValue(target, Txt(target.GetType().Name + "." + f, parent));
+        }
+    }
+
     static Image Img(string name, Transform parent, bool active = true)
     {
         return Go(name, parent, active).AddComponent<Image>();
@@ -174,15 +183,11 @@ public static class Scene
 
         // HUD
         var hud = Go("HUD", canvas).transform;
-        display.name = Txt("Display.name", hud);
-        display.lv = Txt("Display.lv", hud);
-        display.exp = Txt("Display.exp", hud);
+        Texts(display, hud, "name", "lv", "exp");
         display.exslider = Bar("Display.exslider", hud);
         display.Hp = Txt("Display.Hp", hud);
         display.HPslider = Bar("Display.HPslider", hud);
-        display.Gold = Txt("Display.Gold", hud);
-        display.Crystal = Txt("Display.Crystal", hud);
-        display.Stamina = Txt("Display.Stamina", hud);
+        Texts(display, hud, "Gold", "Crystal", "Stamina");
         var boxes = Go("StaminaBoxes", hud).transform;
         display.StaminaBox = new GameObject[7];
         for (int i = 0; i < 7; i++) display.StaminaBox[i] = Txt("Display.StaminaBox", boxes, "■").gameObject;
@@ -213,10 +218,7 @@ public static class Scene
         iconGo.AddComponent<Button>().onClick.AddPersistentListener(sb, "Onclick");
         iconGo.name = "selectBtn.Onclick";
         var info = Go("StageInfo", map.transform).transform;
-        sb.t_StageName = Txt("selectBtn.t_StageName", info);
-        sb.t_Stageexp = Txt("selectBtn.t_Stageexp", info);
-        sb.t_StageDist = Txt("selectBtn.t_StageDist", info);
-        sb.t_StageItem = Txt("selectBtn.t_StageItem", info);
+        Texts(sb, info, "t_StageName", "t_Stageexp", "t_StageDist", "t_StageItem");
         Btn(info, select, "Onclick_MainGO");
 
         // The run
@@ -239,10 +241,7 @@ public static class Scene
 
         // Status
         var sp = Go("StatusPanel", panels).transform;
-        status.Name = Txt("Status.Name", sp);
-        status.Lv = Txt("Status.Lv", sp);
-        status.Ex = Txt("Status.Ex", sp);
-        status.StatusPoint = Txt("Status.StatusPoint", sp);
+        Texts(status, sp, "Name", "Lv", "Ex", "StatusPoint");
         var stats = new[] { "HP", "AT", "DE", "IT", "SP", "LK" };
         var statTexts = new Text[6];
         for (int i = 0; i < 6; i++)
@@ -303,15 +302,12 @@ public static class Scene
         Btn(equip.EquipChangeList.transform, equip, "onclickOK");
         Btn(equip.EquipChangeList.transform, equip, "onclickCansel");
         equip.ExplaneView = Go("T_Equip.ExplaneView", ep, false);
-        equip.UP_itemname = Txt("T_Equip.UP_itemname", equip.ExplaneView.transform);
-        equip.UP_itemqex = Txt("T_Equip.UP_itemqex", equip.ExplaneView.transform);
-        equip.UP_itemex = Txt("T_Equip.UP_itemex", equip.ExplaneView.transform);
+        Texts(equip, equip.ExplaneView.transform, "UP_itemname", "UP_itemqex", "UP_itemex");
         equip.Tab = Tab("T_Equip.Tab", tabs, group, ep.gameObject, equip, "ToggleOn");
 
         // Shop: buy, sell, warehouse
         var shop = Go("ShopPanel", panels).transform;
-        store.StoreLVText = Txt("StoreLV.StoreLVText", shop);
-        store.StoreMoneyText = Txt("StoreLV.StoreMoneyText", shop);
+        Texts(store, shop, "StoreLVText", "StoreMoneyText");
         store.Storeslider = Bar("StoreLV.Storeslider", shop);
         store.message = Txt("StoreLV.message", shop);
         var buyPanel = Go("BuyPanel", shop);
@@ -348,8 +344,7 @@ public static class Scene
 
         house.havebox = HouseRow(Go("Backpack", housePanel.transform).transform);
         house.whousebox = HouseRow(Go("Warehouse", housePanel.transform).transform);
-        house.havnum = Txt("warehouse.havnum", housePanel.transform);
-        house.wahnum = Txt("warehouse.wahnum", housePanel.transform);
+        Texts(house, housePanel.transform, "havnum", "wahnum");
         Btn(housePanel.transform, house, "intoWhouse");
         Btn(housePanel.transform, house, "outWhouse");
         store.Tab = Tab("StoreLV.Tab", tabs, group, shop.gameObject, store, "ToggleOn");
@@ -361,15 +356,7 @@ public static class Scene
         Img("Monster", lib.bar.transform);
         lib.bar.AddComponent<Image>();
         lib.bar.AddComponent<Button>().onClick.AddPersistentListener(lib.bar.AddComponent<LibBar>(), "Onclick");
-        lib.name = Txt("LibMgr.name", lp);
-        lib.exp = Txt("LibMgr.exp", lp);
-        lib.HP = Txt("LibMgr.HP", lp);
-        lib.AT = Txt("LibMgr.AT", lp);
-        lib.DE = Txt("LibMgr.DE", lp);
-        lib.IT = Txt("LibMgr.IT", lp);
-        lib.SP = Txt("LibMgr.SP", lp);
-        lib.LK = Txt("LibMgr.LK", lp);
-        lib.itemname = Txt("LibMgr.itemname", lp);
+        Texts(lib, lp, "name", "exp", "HP", "AT", "DE", "IT", "SP", "LK", "itemname");
         lib.img = Icon("LibMgr.img", lp);
         Copies(lp, out lib.SkIcon, out lib.ElIcon, out lib.ElRIcon);
         Tab("LibMgr.ToggleOn", tabs, group, lp.gameObject, lib, "ToggleOn");
@@ -380,13 +367,7 @@ public static class Scene
         Txt("LibItemBar.name", libItem.bar.transform);
         libItem.bar.AddComponent<Image>();
         libItem.bar.AddComponent<Button>().onClick.AddPersistentListener(libItem.bar.AddComponent<LibItemBar>(), "Onclick");
-        libItem.name = Txt("LibItemMgr.name", ip);
-        libItem.HP = Txt("LibItemMgr.HP", ip);
-        libItem.AT = Txt("LibItemMgr.AT", ip);
-        libItem.DE = Txt("LibItemMgr.DE", ip);
-        libItem.IT = Txt("LibItemMgr.IT", ip);
-        libItem.SP = Txt("LibItemMgr.SP", ip);
-        libItem.LK = Txt("LibItemMgr.LK", ip);
+        Texts(libItem, ip, "name", "HP", "AT", "DE", "IT", "SP", "LK");
         libItem.img = Icon("LibItemMgr.img", ip);
         Copies(ip, out libItem.SkIcon, out libItem.ElIcon, out libItem.ElRIcon);
         Tab("LibItemMgr.ToggleOn", tabs, group, ip.gameObject, libItem, "ToggleOn");
@@ -484,24 +465,20 @@ public static class Scene
         rf.AddComponent<Fade>();
         rf.AddComponent<FadeImage>();
         var window = Go("Window", rf.transform, false).transform;
-        rm.ex = Txt("ResultMgr.ex", window);
-        rm.Gold = Txt("ResultMgr.Gold", window);
-        rm.DropItem = Txt("ResultMgr.DropItem", window);
+        Texts(rm, window, "ex", "Gold", "DropItem");
         Btn(window, rm, "Onclick");
 
         var yn = Prefab("Prefabs/YNCanvas", "YNCanvas");
         var ync = yn.AddComponent<YNCanvas>();
         var ynf = FadeWindow(yn);
-        ync.title = Txt("YNCanvas.title", ynf);
-        ync.ex = Txt("YNCanvas.ex", ynf);
+        Texts(ync, ynf, "title", "ex");
         Btn(ynf, ync, "BtY");
         Btn(ynf, ync, "BtN");
 
         var alert = Prefab("Prefabs/AlertCanvas", "AlertCanvas");
         var av = alert.AddComponent<AlertView>();
         var af = FadeWindow(alert);
-        av.title = Txt("AlertView.title", af);
-        av.ex = Txt("AlertView.ex", af);
+        Texts(av, af, "title", "ex");
         Btn(af, av, "OnclickEnd");
         av.HealStaminaButton = Go("AlertView.HealStaminaButton", af, false);
         Btn(av.HealStaminaButton.transform, av, "OnclickHealStamina");
