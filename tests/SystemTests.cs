@@ -88,10 +88,11 @@ public class AdTests
     [Fact]
     public void FailedLoadAlertsAndRetriesAfterThirtySeconds()
     {
-        var host = new Host().Start(1, "\"Gold\":0", "\"TutrialCheck\":35").Run("network off", "wait 1", "look", "network on", "wait 28", "tap MainMgr.admovie", "wait 3");
+        var host = new Host().Start(1, "\"Gold\":0", "\"TutrialCheck\":35").Run("network off", "wait 1", "look", "network on", "wait 31");
         Assert.Contains("AlertView.ex: ロードに失敗しました.通信環境の良いところでやり直してください", host.Out);
-        Assert.Contains("ad: video failed to load", host.Err);
-        Assert.EndsWith("ad: video loaded", host.Err.Replace("\r", "").TrimEnd().Split('\n')[^1]);
+        Assert.True(host.Err.IndexOf("ad: video failed to load") < host.Err.IndexOf("ad: video loaded"));
+        Assert.Single(Regex.Matches(host.Err, "ad: video loaded"));
+        Assert.DoesNotContain("ad: video loaded", new Host().Run("network off", "wait 1", "network on", "wait 28").Err);
     }
 
     [Fact]
