@@ -15,7 +15,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal float wait;
-        internal bool done;
     }
 
     public static class Engine
@@ -240,23 +239,19 @@ namespace UnityEngine
 
         internal static void Step(Coroutine co)
         {
-            if (co.owner == null || !co.owner.gameObject.activeInHierarchy)
-            {
-                co.done = true;
-            }
-            else
+            bool going = false;
+            if (co.owner != null && co.owner.gameObject.activeInHierarchy)
             {
                 try
                 {
-                    co.done = !co.routine.MoveNext();
+                    going = co.routine.MoveNext();
                 }
                 catch (Exception e)
                 {
                     Debug.Log(e);
-                    co.done = true;
                 }
             }
-            if (co.done)
+            if (!going)
             {
                 coroutines.Remove(co);
                 return;
