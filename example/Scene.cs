@@ -168,10 +168,7 @@ public static class Scene
         moveBg.BgUnder.transform.localScale = new Vector3(10, 1, 1);
         moveBg.BgUnder.transform.localPosition = new Vector3(0, -1, 0);
 
-        var fade = Go("MainMgr.FadeCanvas", null);
-        fade.AddComponent<Fade>();
-        fade.AddComponent<FadeImage>();
-        mgr.FadeCanvas = fade;
+        mgr.FadeCanvas = FadeAt(null, "MainMgr.FadeCanvas").gameObject;
 
         var canvas = Go("Canvas", null).transform;
         var deco = Go("Decoration", canvas).transform;
@@ -422,7 +419,13 @@ public static class Scene
     /// <summary>A window whose Fade sits at child 0/0/0, as YNCanvas and AlertView find it.</summary>
     static Transform FadeWindow(GameObject root)
     {
-        var f = Go("Fade", Go("Frame", Go("Panel", root.transform).transform).transform);
+        return FadeAt(Go("Frame", Go("Panel", root.transform).transform).transform, "Fade");
+    }
+
+    /// <summary>An object that Fade covers and uncovers through its FadeImage.</summary>
+    static Transform FadeAt(Transform parent, string name)
+    {
+        var f = Go(name, parent);
         f.AddComponent<Fade>();
         f.AddComponent<FadeImage>();
         return f.transform;
@@ -461,10 +464,8 @@ public static class Scene
 
         var result = Prefab("Prefabs/ResultCanvas", "ResultCanvas");
         var rm = result.AddComponent<ResultMgr>();
-        var rf = Go("ResultMgr.fade", Go("Panel", result.transform).transform);
-        rf.AddComponent<Fade>();
-        rf.AddComponent<FadeImage>();
-        var window = Go("Window", rf.transform, false).transform;
+        var rf = FadeAt(Go("Panel", result.transform).transform, "ResultMgr.fade");
+        var window = Go("Window", rf, false).transform;
         Texts(rm, window, "ex", "Gold", "DropItem");
         Btn(window, rm, "Onclick");
 
