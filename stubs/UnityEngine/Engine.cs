@@ -261,12 +261,13 @@ namespace UnityEngine
 
         static void Physics()
         {
-            var bodies = Walk(true).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
+            var live = Walk(true).ToList();
+            var bodies = live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
             foreach (var b in bodies)
             {
                 b.transform.localPosition += (Vector3)(b.velocity * Time.deltaTime);
             }
-            var boxes = Walk(true).Select(g => g.GetComponent<BoxCollider2D>()).Where(b => b != null && b.enabled).ToList();
+            var boxes = live.Select(g => g.GetComponent<BoxCollider2D>()).Where(b => b != null && b.enabled).ToList();
             foreach (var a in boxes)
             {
                 var body = a.GetComponent<Rigidbody2D>();
