@@ -33,13 +33,14 @@ public class AlertView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Costs one crystal and sets stamina to 5, only when stamina is under 5 and a crystal is left;
-	/// the alert closes either way.
+	/// Costs one crystal and sets stamina to 5, with the heal time that two runs from full leave,
+	/// only when stamina is under 5 and a crystal is left; the alert closes either way.
 	/// </summary>
 	public void OnclickHealStamina(){
 		if (Data.D_Play.Stamina < 5 &&Data.D_Play.Crystal >0 ) {
 			Data.D_Play.Crystal--;
 			Data.D_Play.Stamina = 5;	
+			Data.D_Play.StaminaHealTime = 2 * (MainMgr.staminatime - 1);
 		}
 
 		OnclickEnd ();

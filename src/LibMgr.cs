@@ -124,14 +124,17 @@ public class LibMgr : MonoBehaviour
 			IT.text = "精神: " + (int)Data.D_Enemy.Enlist[numm].IT;
 			name.text = Data.D_Enemy.Enlist[numm].name;
 			exp.text = "" + Data.D_Enemy.Enlist[numm].exp;
-			// A negative DropItem1No means no drop, so the name lookup is skipped to avoid a bad
-			// index; the icon still receives the value.
+			// A negative DropItem1No means no drop, so the drop is left empty as on an unbought page.
 			if (Data.D_Enemy.Enlist[numm].DropItem1No >= 0)
 			{
 				itemname.text = Data.D_Item.Itemlist[Data.D_Enemy.Enlist[numm].DropItem1No].Itemname();
+				img.setItem(Data.D_Enemy.Enlist[numm].DropItem1No);
 			}
-
-			img.setItem(Data.D_Enemy.Enlist[numm].DropItem1No);
+			else
+			{
+				itemname.text = "";
+				img.removeItem();
+			}
 
 		}
 		else

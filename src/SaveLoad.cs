@@ -26,6 +26,8 @@ public class SaveLoad : MonoBehaviour
     public void loadpub()
     {
         Load();
+        // The tables' fields are not saved, so they are read again as Data.Awake does.
+        Data.instanceHd.InitDataload();
     }
 
     /// <summary>

@@ -177,16 +177,19 @@ public class LibraryTests
     [Fact]
     public void KilledMonstersAreListedAndBoughtOnesShowTheirStats()
     {
-        var library = "\"LibraryChk\":[0,1],\"LibraryItemChk\":[1" + string.Concat(Enumerable.Repeat(",0", 29)) + ",1]";
-        var host = new Host().Save("S_Enemy.json", "{\"Enlist\":[{\"s_kill\":3},{\"s_kill\":1}]}").Start(1, "\"Gold\":0", "\"TutrialCheck\":35," + library)
-            .Run("wait 1", "tap LibMgr.ToggleOn", "wait 0.1", "tap LibBar.Onclick 1", "look", "tap LibBar.Onclick 2", "look",
+        var library = "\"LibraryChk\":[0,1,1],\"LibraryItemChk\":[1" + string.Concat(Enumerable.Repeat(",0", 29)) + ",1]";
+        var host = new Host().Save("S_Enemy.json", "{\"Enlist\":[{\"s_kill\":3},{\"s_kill\":1},{\"s_kill\":2}]}").Start(1, "\"Gold\":0", "\"TutrialCheck\":35," + library)
+            .Run("wait 1", "tap LibMgr.ToggleOn", "wait 0.1", "tap LibBar.Onclick 1", "look", "tap LibBar.Onclick 2", "look", "tap LibBar.Onclick 3", "look",
                  "tap LibItemMgr.ToggleOn", "wait 0.1", "tap LibItemBar.Onclick 31", "look");
         var looks = host.Out.Split("\n\n");
         Assert.Contains("LibMgr.name: \n", looks[0]);
         Assert.Contains("LibMgr.name: コウモリ", looks[1]);
         Assert.Contains("LibMgr.HP: HP  : 8", looks[1]);
         Assert.Contains("LibMgr.itemname: 木の剣", looks[1]);
-        Assert.Contains("LibItemBar.name: 傷薬", looks[2]);
-        Assert.Contains("LibItemMgr.AT: 攻撃: 1", looks[2]);
+        Assert.Contains("LibMgr.name: ネズミ", looks[2]);
+        Assert.Contains("LibMgr.itemname: \n", looks[2]);
+        Assert.DoesNotContain("Exception", host.Err);
+        Assert.Contains("LibItemBar.name: 傷薬", looks[3]);
+        Assert.Contains("LibItemMgr.AT: 攻撃: 1", looks[3]);
     }
 }

@@ -13,13 +13,13 @@ public class OptionTests
     public void OptionsPauseTimeSetVolumesAndSpeed()
     {
         var host = new Host().Start(1, "\"Gold\":0", "\"TutrialCheck\":35").Run("wait 1", "tap StageSelect.Onclick_MainGO", "wait 1", "tap Option.onclic", "wait 0.5", "look",
-            "slide OptionCanvas.BGMVolume 0.2", "slide OptionCanvas.SEVolume 0.4", "tap OptionCanvas.doublesp", "wait 3", "look", "tap OptionCanvas.Destroythis", "wait 3", "look");
+            "slide OptionCanvas.BGMVolume 1.5", "slide OptionCanvas.SEVolume 0.4", "tap OptionCanvas.doublesp", "wait 3", "look", "tap OptionCanvas.Destroythis", "wait 3", "look");
         var looks = host.Out.Split("\n\n");
         Assert.Equal(Distance(looks[0]), Distance(looks[1]));
         Assert.True(Distance(looks[2]) > Distance(looks[1]));
         Assert.Contains("audio: once Sounds/SE/zan at 0.4", host.Err);
         var system = host.Saved("S_system.json");
-        Assert.Equal(0.2, (double)system["BGMvolume"], 3);
+        Assert.Equal(1, (double)system["BGMvolume"]);
         Assert.Equal(2, (int)system["speedchk"]);
     }
 
@@ -49,8 +49,9 @@ public class StaminaTests
     [Fact]
     public void NoStaminaAlertsAndACrystalRefills()
     {
-        var host = new Host().Start(1, "\"Stamina\":0,\"StaminaHealTime\":1260,\"Crystal\":1", "\"TutrialCheck\":35")
-            .Run("wait 1", "tap StageSelect.Onclick_MainGO", "wait 0.5", "look", "tap AlertView.OnclickHealStamina", "wait 1", "look");
+        long away = DateTime.Now.Ticks / 10000000 - 10;
+        var host = new Host().Start(1, "\"Stamina\":0,\"StaminaHealTime\":1260,\"Crystal\":1", "\"TutrialCheck\":35,\"StopTime\":" + away)
+            .Run("wait 1", "tap StageSelect.Onclick_MainGO", "wait 0.5", "look", "tap AlertView.OnclickHealStamina", "wait 1", "resume", "wait 0.5", "look");
         Assert.Contains("AlertView.title: スタミナが足りません", host.Out.Split("\n\n")[0]);
         Assert.Contains("Display.Crystal: 0 C", host.LastLook);
         Assert.Equal(5, Regex.Matches(host.LastLook, "Display.StaminaBox").Count);
@@ -64,10 +65,10 @@ public class StaminaTests
     }
 
     [Fact]
-    public void ResumeRefillsForTheTimeAway()
+    public void StartRefillsForTheTimeAway()
     {
         long away = DateTime.Now.Ticks / 10000000 - 500;
-        var host = new Host().Start(1, "\"Stamina\":2,\"StaminaHealTime\":900", "\"TutrialCheck\":35,\"StopTime\":" + away).Run("resume", "wait 0.5", "look");
+        var host = new Host().Start(1, "\"Stamina\":2,\"StaminaHealTime\":900", "\"TutrialCheck\":35,\"StopTime\":" + away).Run("wait 0.5", "look");
         Assert.Equal(4, Regex.Matches(host.LastLook, "Display.StaminaBox").Count);
     }
 }
@@ -116,6 +117,7 @@ public class SaveTests
         {
             Assert.True(System.IO.File.Exists(System.IO.Path.Combine(host.SaveDir, file)), file);
         }
+        Assert.Null(host.Saved("S_Item.json")["Itemlist"]);
         host.Run("wait 1", "look");
         Assert.Contains("Display.name: 勇者", host.LastLook);
         Assert.DoesNotContain("Talk:", host.LastLook);
@@ -127,11 +129,12 @@ public class SaveOnDemandTests
     [Fact]
     public void LoadBringsBackWhatWasLastSaved()
     {
-        var host = new Host().Start(1, "\"Gold\":500", "\"TutrialCheck\":35").Run("wait 1", "tap StoreLV.Tab", "tap BuyMgr.Onclick1", "wait 0.1",
+        var host = new Host().Start(2, "\"Gold\":500", "\"TutrialCheck\":35").Run("wait 1", "tap StoreLV.Tab", "tap BuyMgr.Onclick1", "wait 0.1",
             "tap BuyBar.Onclick", "tap BuyMgr.OnclickBuyButton", "tap SaveLoad.savepub", "tap BuyBar.Onclick", "tap BuyMgr.OnclickBuyButton", "wait 0.5", "look",
-            "tap SaveLoad.loadpub", "wait 0.5", "look");
+            "tap SaveLoad.loadpub", "tap MainMgr.Tab2", "tap selectBtn.Onclick 2", "wait 0.5", "look");
         Assert.Contains("Display.Gold: 300 G", host.Out.Split("\n\n")[0]);
         Assert.Contains("Display.Gold: 400 G", host.LastLook);
+        Assert.Contains("selectBtn.t_StageName: 東の森", host.LastLook);
     }
 }
 

@@ -104,7 +104,14 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
-                return objectType.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsNotSerialized).Cast<MemberInfo>().ToList();
+                return objectType.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsNotSerialized && Serialized(f.FieldType)).Cast<MemberInfo>().ToList();
+            }
+
+            /// <summary>As Unity: a class without [Serializable], or an array of one, is skipped.</summary>
+            static bool Serialized(Type t)
+            {
+                if (t.IsArray) t = t.GetElementType();
+                return !t.IsClass || t.IsSerializable;
             }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

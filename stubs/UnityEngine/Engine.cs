@@ -85,6 +85,7 @@ namespace UnityEngine
                     if (c.awoken) continue;
                     c.awoken = true;
                     Send(c, "Awake");
+                    Send(c, "OnApplicationPause", false);
                 }
             }
         }

@@ -137,6 +137,8 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
 
         public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue = 0;
+        public float maxValue = 1;
         [SerializeField] float m_Value;
 
         public float value
@@ -144,6 +146,7 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set
             {
+                value = Math.Clamp(value, minValue, maxValue);
                 if (m_Value == value) return;
                 m_Value = value;
                 onValueChanged.Invoke(value);
