@@ -111,14 +111,14 @@ public class AdmobMgr : MonoBehaviour
     }
     IEnumerator _waitConnectReward()//ネットに再接続
     {
+        chkenum = 0;
         //         状態ネットに再接続しないループ
         while (true)
         {
             // x秒待ってからループはじめにリターン
             yield return new WaitForSeconds(30);
             chkenum++;
-            // chkenum counts checks across all failures and is never reset, so a reload happens
-            // only while it is below 2.
+            // chkenum counts this retry's checks, so a reload happens only while it is below 2.
             if (Application.internetReachability != NetworkReachability.NotReachable && chkenum < 2)
             {
                 RequestRew();//次の広告を呼び出す(footerを推奨)

@@ -56,7 +56,10 @@ public class user : Param {
 
 		SumusedStatusPoint = Data.D_Play.StHP + Data.D_Play.StAT + Data.D_Play.StDE + Data.D_Play.StINT + Data.D_Play.StSPD + Data.D_Play.StLUK;
 
-		// Only slots 0–4 with an item id above 0 add element and skill values.
+		// The totals start from 0 on each call; only slots 0–4 with an item id above 0 add element
+		// and skill values.
+		System.Array.Clear (Data.D_Play.ElementAttack, 0, ElementNum);
+		System.Array.Clear (Data.D_Play.SkillAttack, 0, SkillNum);
 		for (int i = 0; i < 5; i++) {
 			for (int a = 0; a < ElementNum; a++) {
 				if (Data.D_Play.Equip [i] > 0) {

@@ -256,11 +256,13 @@ public class BuyMgr : MonoBehaviour
 			}
 		}
 
-		if (listtype == 0&&BuyBar.SelectNo == -4)
+		if (listtype == 0&&BuyBar.SelectNo == -4&&Data.D_Play.Gold >= 100000)
 		{
 			Data.system.whousecheck = 1;
+			Data.D_Play.Gold -= 100000;
 			StoreLV.isHd.enable();
-
+			// Rebuilt so the built warehouse disappears from the list.
+			CreateList(0);
 		}
 		if (listtype == 8 )
 		{

@@ -91,10 +91,11 @@ public class Data : MonoBehaviour {
         }
         if(D_Play.Whouse.Length < 100)
         {
+            int[] tmp = D_Play.Whouse;
             D_Play.Whouse = new int[100];
             for(int i=0; i<100; i++)
             {
-                D_Play.Whouse[i] = -1;
+                D_Play.Whouse[i] = i < tmp.Length ? tmp[i] : -1;
             }
         }
     }
@@ -305,13 +306,13 @@ public class Data : MonoBehaviour {
     public int intParse(string txt)
     {
         if (txt == string.Empty) return 0;
-        return int.Parse(txt);
+        return int.Parse(txt, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public double doubleParse(string txt)
     {
         if (txt == string.Empty) return 0;
-        return double.Parse(txt);
+        return double.Parse(txt, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -409,6 +410,7 @@ public class Data : MonoBehaviour {
         {
             txt = GetDeletedBomText(www.text);
         }
+        www.Dispose();
         return txt;
     }
 

@@ -41,7 +41,7 @@ public class LibItemMgr : MonoBehaviour {
 	/// </summary>
 	public void CreateList()
 	{
-		LibBar.SelectNo = -1;
+		LibItemBar.SelectNo = -1;
 		foreach(Transform n in bar.transform.parent){
 			if(n.gameObject!=bar)
 			Destroy(n.gameObject);

@@ -37,7 +37,7 @@ public class MoveText : MonoBehaviour
             CopyOb.GetComponent<RectTransform>().anchorMax = new Vector2(2, 1);
             // Anchors 1 to 2 start the text one parent width to the right, off screen.
             CopyOb.GetComponent<RectTransform>().anchorMin = new Vector2(1, 0);
-            int i = Random.Range(0, 5);
+            int i = Random.Range(0, 6);
             CopyOb.GetComponent<Text>().text = ex[i];
             CopyOb.GetComponent<RectTransform>().sizeDelta = new Vector2(CopyOb.GetComponent<Text>().preferredWidth, 0);
         }

@@ -102,6 +102,7 @@ public class MainMgr : MonoBehaviour {
                 Healinv = 2.0F / Data.system.speedchk;
             }
             Healinv -= Time.deltaTime;
+            ClickTime -= Time.deltaTime;
             if (encountFlag == 0)
             {
                 PlayGame();
@@ -206,8 +207,9 @@ public class MainMgr : MonoBehaviour {
         {
             attaknum++;
             int atto = 1;
-            // A click within the last moment sets ClickTime to 1.0, which doubles the attack.
-            // ClickTime is reset to zero at the end of every contact.
+            // A click sets ClickTime to 1.0 and it falls by the time that passes, so a click within
+            // the last half second doubles the attack. ClickTime is reset to zero at the end of
+            // every contact.
             if (ClickTime > 0.5)
             {
                 atto = 2;
@@ -236,9 +238,8 @@ public class MainMgr : MonoBehaviour {
             }
             else
             {
-                // The enemy counts as dead only when HP is strictly below zero, so exactly 0 HP
-                // does not kill it.
-                if (Ob_Enemy.isHd.HP < 0)
+                // The enemy counts as dead once its HP is 0 or below.
+                if (Ob_Enemy.isHd.HP <= 0)
                 {
                     Data.system.sumpEnemydeath++;
                     PL.calc();

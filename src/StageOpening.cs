@@ -23,8 +23,6 @@ public class StageOpening : MonoBehaviour
 
 	/// <summary>
 	/// Steps are checked independently, so a step value with no matching branch shows nothing.
-	/// Where a number appears twice (80, 81), every matching branch runs, and each one spawns its
-	/// own bar in the same call.
 	/// </summary>
 	public void CreateTalk(){
 		// Step 0 prompts for the name, then step 1 opens the input canvas; inputOK advances past
@@ -177,7 +175,7 @@ public class StageOpening : MonoBehaviour
 		if (talkstep == 71) {
 			CreateTalkBar ("なんの気配も感じない...今はなにもなさそうね", 0);
 		}
-		// This block ends without setting TutrialCheck, unlike the others.
+		// This block and the one from 80 end without setting TutrialCheck, unlike the others.
 		if (talkstep == 72) {
 			MainMgr.isHd.Runstart ();
 			talkend ();
@@ -188,17 +186,20 @@ public class StageOpening : MonoBehaviour
 		if (talkstep == 81) {
 			CreateTalkBar ("はーいどなた？",0);
 		}
-		if (talkstep == 80) {
+		if (talkstep == 82) {
 			CreateTalkBar ("あの...最近ここの村がにぎやかって聞いて...私..鍛冶やりたくて...",0);
 		}
-		if (talkstep == 81) {
+		if (talkstep == 83) {
 			CreateTalkBar ("ええ？！ほんと！！でもうーん...うちに鍛冶できるところって...あったかな..",0);
 		}
-		if (talkstep == 81) {
+		if (talkstep == 84) {
 			CreateTalkBar ("あ...やっぱりそうで...",0);
 		}
-		if (talkstep == 81) {
+		if (talkstep == 85) {
 			CreateTalkBar ("いやいやなければ作ればいいの！！！というわけで鍛冶屋を作る材料を集めるよ！！",0);
+		}
+		if (talkstep == 86) {
+			talkend ();
 		}
 	}
 		

@@ -36,7 +36,7 @@ public class StoreLV : MonoBehaviour
 	{
 		Data.D_Play.SumSellMoney += money;
 		// 理論値を計算してあげましょいね
-		if (Data.D_Play.SumSellMoney > (int)(Mathf.Pow(Data.D_Play.StoreLV + 1, 2) * 100))
+		while (Data.D_Play.SumSellMoney > (int)(Mathf.Pow(Data.D_Play.StoreLV + 1, 2) * 100))
 		{
 			Data.D_Play.StoreLV++;
 			LVUpStoreEvent();

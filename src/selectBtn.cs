@@ -37,7 +37,7 @@ public class selectBtn: MonoBehaviour {
 			if (a % 10 == 0) {
 					transform.GetChild (0).GetComponent<RectTransform> ().localScale = new Vector3 (1.05f, 1.05f, 1);
 			} else if (a % 5 == 0) {
-					transform.GetChild (0).GetComponent<RectTransform> ().localScale = transform.GetChild (0).GetComponent<RectTransform> ().localScale / 1.05f;
+					transform.GetChild (0).GetComponent<RectTransform> ().localScale = new Vector3 (1.05f, 1.05f, 1) / 1.05f;
 			} 
 		} 
 		else {
@@ -55,7 +55,7 @@ public class selectBtn: MonoBehaviour {
 				if (a % 10 == 0) {
 					transform.GetChild (0).GetComponent<RectTransform> ().localScale = new Vector3 (1.5f, 1.5f, 1);
 				} else if (a % 5 == 0) {
-					transform.GetChild (0).GetComponent<RectTransform> ().localScale = transform.GetChild (0).GetComponent<RectTransform> ().localScale / 1.1f;
+					transform.GetChild (0).GetComponent<RectTransform> ().localScale = new Vector3 (1.5f, 1.5f, 1) / 1.1f;
 				} 
 			} 
 			else {

@@ -119,11 +119,13 @@ public class ShopTests
     [Fact]
     public void WarehouseIsOfferedAfterTutorialAndEnablesItsButton()
     {
-        var host = new Host().Start(1, "\"Gold\":0," + Host.Bag(30), "\"TutrialCheck\":33").Run("wait 1", "tap StoreLV.Tab", "look",
-            "tap StoreLV.whouse", "look", "tap BuyBar.Onclick", "tap BuyMgr.OnclickBuyButton", "tap StoreLV.whouse", "wait 0.1", "look");
+        string[] buy = { "wait 1", "tap StoreLV.Tab", "look", "tap StoreLV.whouse", "look", "tap BuyBar.Onclick", "tap BuyMgr.OnclickBuyButton", "tap StoreLV.whouse", "wait 0.1", "look" };
+        var host = new Host().Start(1, "\"Gold\":100000," + Host.Bag(30), "\"TutrialCheck\":33").Run(buy);
         Assert.Contains("BuyBar.name: 倉庫建設", host.Out.Split("\n\n")[0]);
         Assert.DoesNotContain("warehouse.havnum", host.Out.Split("\n\n")[1]);
         Assert.Contains("warehouse.havnum: 1/100", host.LastLook);
+        Assert.Equal(0, (int)host.Saved("S_Play.json")["Gold"]);
+        Assert.DoesNotContain("warehouse.havnum", new Host().Start(1, "\"Gold\":99999," + Host.Bag(30), "\"TutrialCheck\":33").Run(buy).LastLook);
     }
 }
 
@@ -169,6 +171,8 @@ public class WarehouseTests
         var play = host.Saved("S_Play.json");
         Assert.Equal(new[] { 100, 31, -1 }, play["HaveList"].Take(3).Select(x => (int)x));
         Assert.Equal(new[] { 30, -1 }, play["Whouse"].Take(2).Select(x => (int)x));
+        var older = new Host().Start(1, "\"Whouse\":[31,100]", "\"TutrialCheck\":35,\"whousecheck\":1").Run("wait 1", "tap StoreLV.Tab", "tap StoreLV.whouse", "wait 0.1", "look");
+        Assert.Contains("warehouse.wahnum: 2/10", older.LastLook);
     }
 }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -40,6 +41,13 @@ public class RuleTests
         Assert.Equal(40, Enemy.InstanceNo);
         Assert.Equal(27, Stage.InstanceNo);
         Assert.Equal(146, Item.InstanceNo);
+
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Data.D_Item = new Item();
+        Data.instanceHd.InitDataload();
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(1.5, Data.D_Enemy.Enlist[0].SP);
     }
 
     [Fact]
@@ -128,6 +136,8 @@ public class RuleTests
     {
         Data.D_Play.Equip = new[] { 43, 106, -1, -1, -1, -1, 0, -1, -1, -1 };
         new GameObject("T_Equip").AddComponent<T_Equip>().SkillElChange();
+        new user().calc();
+        new user().calc();
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, Data.D_Play.ElementAttack);
         Assert.Equal(new[] { 1, 0, -1, 0, 0, 0 }, Data.D_Play.ElementResist);
         Assert.Equal(1, Data.D_Play.SkillAttack[(int)SKILL.HEAL]);

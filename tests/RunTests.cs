@@ -20,7 +20,7 @@ public class RunTests
     [Fact]
     public void TapBeforeContactDoublesTheHit()
     {
-        var host = new Host().Start(1, Hero, Done).Run("wait 1", "tap StageSelect.Onclick_MainGO", "tap MainMgr.Onclick", "wait 3.5", "look");
+        var host = new Host().Start(1, Hero, Done).Run("wait 1", "tap StageSelect.Onclick_MainGO", "wait 2.6", "tap MainMgr.Onclick", "wait 0.9", "look");
         Assert.Contains("Ob_Enemy.dmg: 8", host.LastLook);
     }
 

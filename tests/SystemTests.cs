@@ -94,6 +94,10 @@ public class AdTests
         Assert.True(host.Err.IndexOf("ad: video failed to load") < host.Err.IndexOf("ad: video loaded"));
         Assert.Single(Regex.Matches(host.Err, "ad: video loaded"));
         Assert.DoesNotContain("ad: video loaded", new Host().Run("network off", "wait 1", "network on", "wait 28").Err);
+        var again = new Host().Start(1, "\"Gold\":0", "\"TutrialCheck\":35").Run("network off", "wait 1", "network on", "wait 31", "tap StageSelect.Onclick_MainGO",
+            "network off", "tap MainMgr.admovie", "wait 1", "network on", "wait 31");
+        Assert.Equal(2, Regex.Matches(again.Err, "ad: video failed to load").Count);
+        Assert.Equal(2, Regex.Matches(again.Err, "ad: video loaded").Count);
     }
 
     [Fact]

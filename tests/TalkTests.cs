@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class TalkTests
@@ -19,6 +21,29 @@ public class TalkTests
         Assert.Contains("[StageOpening.inputOK]", host.Out);
         Assert.Contains("Talk: 遊び方をぱぱっと説明するよ", host.LastLook);
         Assert.Contains("Display.name: 勇者", host.LastLook);
+    }
+
+    [Fact]
+    public void BlacksmithTalkShowsOneBarAStepThenEnds()
+    {
+        var list = new GameObject("TalkList").transform;
+        var bar = new GameObject("TalkBar");
+        bar.transform.SetParent(list, false);
+        new GameObject("FaceFrame").transform.SetParent(bar.transform, false);
+        new GameObject("Balloon").transform.SetParent(bar.transform, false);
+        new GameObject("Face").AddComponent<Image>().transform.SetParent(bar.transform.GetChild(0), false);
+        new GameObject("Talk").AddComponent<Text>().transform.SetParent(bar.transform.GetChild(1), false);
+        var talk = new GameObject("TalkWindow").AddComponent<StageOpening>();
+        talk.TalkBar = bar;
+        talk.talkstep = 80;
+        Engine.Frame(1f / 60);
+        for (int step = 81; step <= 86; step++)
+        {
+            Assert.Equal(step - 80, list.childCount - 1);
+            talk.talknext();
+        }
+        Engine.Frame(1f / 60);
+        Assert.True(talk == null);
     }
 
     [Fact]

@@ -77,7 +77,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads jar:file://APK!/assets/FILE from the unpacked APK at once.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly byte[] bytes;
 
@@ -95,6 +95,11 @@ namespace UnityEngine
         public string text
         {
             get { return new UTF8Encoding(false).GetString(bytes); }
+        }
+
+        /// <summary>The file is read whole at once, so nothing is left to release.</summary>
+        public void Dispose()
+        {
         }
     }
 
