@@ -48,7 +48,7 @@ public class AlertView : MonoBehaviour {
 
 	//アラート表示生成
 	public static void Create(int i,string title,string explane){
-		GameObject tGameObject = (GameObject)Instantiate(Resources.Load("Prefabs/AlertCanvas")) as GameObject;
+		GameObject tGameObject = (GameObject)Instantiate(Resources.Load("Prefabs/AlertCanvas"));
 		tGameObject.GetComponent<AlertView> ().Alerttype = i;
 		tGameObject.GetComponent<AlertView> ().stitle = title;
 		tGameObject.GetComponent<AlertView> ().sex = explane;

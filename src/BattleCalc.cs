@@ -109,7 +109,7 @@ public class BattleCalc
             }
             // Keeps SP above zero so hitcalc computes a chance instead of returning 0.
             if(EN.SP== 0)
-            { EN.SP = (double)0.1f; }
+            { EN.SP = 0.1f; }
             if (hitcalc(PL.SP, PL.LK, EN.SP) > rand)
             {
                 DamageDisp(0, 0, "miss");
@@ -175,7 +175,7 @@ public class BattleCalc
             Data.D_Play.HP -= (PL.maxHP / 30);
         }
         if(PL.SP== 0)
-        { PL.SP = (double)0.1f; }
+        { PL.SP = 0.1f; }
         // The enemy's luck is taken as 0.
         if (hitcalc(EN.SP, 0, PL.SP) > rand)
         {

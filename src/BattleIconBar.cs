@@ -56,14 +56,14 @@ using UnityEngine;
         /// </summary>
         public void Clear()
         {
-            foreach (Transform n in (Transform)ElementBar.transform.parent)
+            foreach (Transform n in ElementBar.transform.parent)
             {
                 if (n.gameObject != ElementBar)
                 {
                     Destroy(n.gameObject);
                 }
             }
-            foreach (Transform n in (Transform)ConditionBar.transform.parent)
+            foreach (Transform n in ConditionBar.transform.parent)
             {
                 if (n.gameObject != ConditionBar)
                 {

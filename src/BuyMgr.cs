@@ -187,7 +187,7 @@ public class BuyMgr : MonoBehaviour
 	public void AddmonsList(int No)
 	{
 		// Prefab元から生成、Image,Text,Button(object)が子要素に。
-		GameObject item = Instantiate(bar, bar.transform.parent) as GameObject;
+		GameObject item = Instantiate(bar, bar.transform.parent);
 		item.SetActive(true);
 		item.transform.GetChild(0).GetComponent<Text>().text = Data.D_Enemy.Enlist[No].name + "の書";
 		// Book price (No/2+1)*1500: monsters 0 and 1 cost 1500, 2 and 3 cost 3000. It must match
@@ -210,7 +210,7 @@ public class BuyMgr : MonoBehaviour
 	public void AddSpecialList(string name, string ex, int itemNo)
 	{
 		// Prefab元から生成、Image,Text,Button(object)が子要素に。
-		GameObject item = Instantiate(bar) as GameObject;
+		GameObject item = Instantiate(bar);
 		item.SetActive(true);
 		item.transform.SetParent(bar.transform.parent);
 		item.transform.localScale = new Vector3(1, 1, 1);
@@ -224,7 +224,7 @@ public class BuyMgr : MonoBehaviour
 	public void AddItemList(int No)
 	{
 		// Prefab元から生成、Image,Text,Button(object)が子要素に。
-		GameObject item = Instantiate(bar) as GameObject;
+		GameObject item = Instantiate(bar);
 		item.SetActive(true);
 		item.transform.SetParent(bar.transform.parent);
 		item.transform.localScale = new Vector3(1, 1, 1);

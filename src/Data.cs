@@ -397,8 +397,7 @@ public class Data : MonoBehaviour {
         
         Debug.Log(path);
 
-        WWW www;
-        www = new WWW(path);
+        WWW www = new WWW(path);
 
         while (!www.isDone)
         {

@@ -60,7 +60,7 @@ public class Display : MonoBehaviour {
         tm = Data.D_Play.StaminaHealTime % 240 % 60;
         s += (":" + tm.ToString().PadLeft(2, '0'));
 
-        Stamina.text = string.Empty + s;
+        Stamina.text = s;
         Gold.text     = Data.D_Play.Gold.ToString() + " G";
         distance.text = Data.D_Stage.NowDist.ToString() + "m地点";
         Crystal.text  = Data.D_Play.Crystal.ToString() + " C";

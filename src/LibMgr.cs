@@ -67,7 +67,7 @@ public class LibMgr : MonoBehaviour
 		// Prefab元から生成、Image,Text,Button(object)が子要素に。
 		if (Data.D_Enemy.Enlist[i].s_kill > 0)
 		{
-			GameObject item = Instantiate(bar, bar.transform.parent) as GameObject;
+			GameObject item = Instantiate(bar, bar.transform.parent);
 			item.SetActive(true);
 			item.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Monster/mon" + i);
 			// A monster whose book was not bought shows as a black silhouette and gets itemNo -1,
@@ -174,7 +174,7 @@ public class LibMgr : MonoBehaviour
 	public GameObject CopyObjectatSameParent(string spritepath, GameObject CopyObject)
 	{
 		// Prefab元から生成、Image,Text,Button(object)が子要素に。
-		GameObject item = Instantiate(CopyObject) as GameObject;
+		GameObject item = Instantiate(CopyObject);
 		if (spritepath != "")
 		{
 			item.GetComponent<Image>().sprite = Resources.Load<Sprite>(spritepath);
@@ -193,7 +193,7 @@ public class LibMgr : MonoBehaviour
 	/// </summary>
 	public GameObject CopyObjectatSameParentER(string spritepath, GameObject CopyObject)
 	{
-		GameObject item = Instantiate(CopyObject) as GameObject;
+		GameObject item = Instantiate(CopyObject);
 		if (spritepath != "")
 		{
 			item.GetComponent<RectTransform>().GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(spritepath);

@@ -141,7 +141,7 @@ public class MainMgr : MonoBehaviour {
             // goal itself is reached.
             if(Data.D_Stage.Stagelist[stNo].ClearDist[min] <= (Data.D_Stage.NowDist+2) && goalchk == 0)
             {
-                Flag = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Flag"));
+                Flag = Instantiate(Resources.Load<GameObject>("Prefabs/Flag"));
                 goalchk = 1;
             }
         }
@@ -300,10 +300,10 @@ public class MainMgr : MonoBehaviour {
         if (pr <= (5.0+System.Math.Min(10.0,System.Math.Log10(PL.LK)*2.0))&&Data.D_Enemy.Enlist[Ob_Enemy.isHd.EnId].DropItem1No!=-1&&tmpdropno<Player.HaveMax)
         {
             var getitemAnimetion = Instantiate(Resources.Load("Prefabs/Animation/drop")) as GameObject;
-            getitemAnimetion.transform.GetChild(0).transform.gameObject.GetComponent<SpriteRenderer>().color = new Color(0,1,1);
+            getitemAnimetion.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0,1,1);
             getitemAnimetion.transform.localPosition = Ob_Enemy.isHd.transform.parent.localPosition;
             getitemAnimetion.transform.localPosition += new Vector3(0.2f, 0f, 0);
-            getitemAnimetion.transform.GetChild(0).transform.gameObject.GetComponent<Animation>().Play();
+            getitemAnimetion.transform.GetChild(0).GetComponent<Animation>().Play();
             tmpDroplist[tmpdropno] = Data.D_Enemy.Enlist[Ob_Enemy.isHd.EnId].DropItem1No;
             tmpdropno++;
         }

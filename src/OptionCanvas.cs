@@ -49,7 +49,7 @@ public class OptionCanvas : MonoBehaviour {
 	public static void Create()
 	{
 		// Prefabから"OptionCanvas"のゲームオブジェクトを生成する
-		GameObject obj = (GameObject)Instantiate(Resources.Load("Prefabs/OptionCanvas"));
+		Instantiate(Resources.Load("Prefabs/OptionCanvas"));
 	}
 
 

@@ -59,7 +59,7 @@ public class SaveLoad : MonoBehaviour
     public static void Load()
     {
         // 保存先のパス
-        string path = Application.persistentDataPath + string.Empty;
+        string path = Application.persistentDataPath;
 
         // フォルダチェック, 無かったら作成.
         if (!Directory.Exists(path))

@@ -37,7 +37,7 @@ public class Sell : MonoBehaviour
 			{
 				Debug.Log(Data.D_Play.HaveList[i]);
 				// Prefab元から生成、Image,Text,Button(object)が子要素に。
-				GameObject item = Instantiate(bar) as GameObject;
+				GameObject item = Instantiate(bar);
 				item.SetActive(true);
 				item.transform.SetParent(bar.transform.parent);
 				item.transform.localScale = new Vector3(1, 1, 1);

@@ -238,7 +238,7 @@ public class StageOpening : MonoBehaviour
 		
 	//会話バー生成
 	public void CreateTalkBar(string talk,int faceNo){
-		tmp = Instantiate (TalkBar) as GameObject;
+		tmp = Instantiate (TalkBar);
 		tmp.transform.GetChild (1).GetChild (0).GetComponent<Text> ().text = talk;
 		// faceNo selects sprite "Sprites/face/face" + faceNo, so 0 loads face0.
 		tmp.transform.GetChild (0).GetChild (0).GetComponent<Image> ().sprite = Resources.Load<Sprite>("Sprites/face/face"+faceNo);
@@ -265,7 +265,7 @@ public class StageOpening : MonoBehaviour
 	/// step.
 	/// </summary>
 	public static void CreateWindow(int i){
-		GameObject tGameObject = (GameObject)Instantiate(Resources.Load("Prefabs/TalkWindow")) as GameObject;
+		GameObject tGameObject = (GameObject)Instantiate(Resources.Load("Prefabs/TalkWindow"));
 		tGameObject.GetComponent<StageOpening> ().talkstep = i;
 	}
 }

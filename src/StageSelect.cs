@@ -37,7 +37,7 @@ public class StageSelect : MonoBehaviour {
 				if (StageiconArray [i] != null)
 					Destroy (StageiconArray [i].gameObject);
 				
-				StageiconArray [i] = Instantiate (StageIconPrefab) as RectTransform;
+				StageiconArray [i] = Instantiate (StageIconPrefab);
 				StageiconArray [i].SetParent (StageIconPrefab.GetComponent<RectTransform> ().parent, false);
 				StageiconArray [i].gameObject.SetActive(true);
 				

@@ -92,7 +92,7 @@ public class StoreLV : MonoBehaviour
 	public void LVUpStoreEvent()
 	{
 		// Prefab元から生成、Image,Text,Button(object)が子要素に。
-		GameObject item = Instantiate(Lvup, Lvup.transform.parent) as GameObject;
+		GameObject item = Instantiate(Lvup, Lvup.transform.parent);
 		item.SetActive(true);
 	}
 

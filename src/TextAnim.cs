@@ -21,10 +21,10 @@ public class TextAnim : MonoBehaviour {
     /// </summary>
     public static void gen(string s, Text tx,int userAttack)
     {
-        GameObject go = Instantiate(tx.gameObject) as GameObject;
+        GameObject go = Instantiate(tx.gameObject);
         go.GetComponent<RectTransform>().SetParent(tx.transform.parent, false);
         isHd = go.GetComponent<TextAnim>();
-        go.gameObject.SetActive(true);
+        go.SetActive(true);
         go.GetComponent<Text>().text = s;
 
         // A positive userAttack doubles the clone's scale.

@@ -36,7 +36,7 @@ public class warehouse : MonoBehaviour
 		{
 			if (Data.D_Play.HaveList[i] != -1)
 			{
-				item = Instantiate(havebox, havebox.transform.parent) as GameObject;
+				item = Instantiate(havebox, havebox.transform.parent);
 				item.SetActive(true);
 				item.transform.GetChild(0).GetComponent<ItemIcon>().setItem(Data.D_Play.HaveList[i]);
 				item.GetComponent<SellBar>().itemNo = Data.D_Play.HaveList[i];
@@ -56,7 +56,7 @@ public class warehouse : MonoBehaviour
 		{
 			if (Data.D_Play.Whouse[i] != -1)
 			{
-				item = Instantiate(whousebox, whousebox.transform.parent) as GameObject;
+				item = Instantiate(whousebox, whousebox.transform.parent);
 				item.SetActive(true);
 				item.transform.GetChild(0).GetComponent<ItemIcon>().setItem(Data.D_Play.Whouse[i]);
 				item.GetComponent<SellBar>().itemNo = Data.D_Play.Whouse[i];
