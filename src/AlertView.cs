@@ -13,7 +13,7 @@ public class AlertView : MonoBehaviour {
 	void Start () {
 		fade = transform.GetChild (0).GetChild (0).GetChild (0).gameObject.GetComponent<Fade> ();
 		fade.FadeIn (0.4f,()=>{});
-		if (Alerttype == 0) {
+		if (Alerttype == (int)Alert.noStamina) {
 			HealStaminaButton.SetActive (true);
 			ex.text = string.Empty;
 			title.text = "スタミナが足りません";

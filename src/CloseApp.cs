@@ -5,12 +5,11 @@ public class CloseApp : MonoBehaviour {
     // アプリが閉じられたときに自動的に呼ばれる
     void OnApplicationPause(bool pauseStatus)
     {
-        // On pause the stop time is kept in whole seconds, since Ticks are 100 ns and 10,000,000
-        // ticks make one second.
+        // On pause the stop time is kept in whole seconds.
         if (pauseStatus == true)
         {
             //quit_time値を保存
-            Data.system.StopTime = System.DateTime.Now.Ticks / 10000000;
+            Data.system.StopTime = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
             SaveLoad.Save();
         }
         // On resume stamina recovery is applied for the time spent away.
@@ -25,7 +24,7 @@ public class CloseApp : MonoBehaviour {
     /// </summary>
     void OnApplicationQuit()
     {
-        Data.system.StopTime = System.DateTime.Now.Ticks / 10000000;
+        Data.system.StopTime = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
         SaveLoad.Save();
     }
 }

@@ -882,7 +882,7 @@ public class PlayerAnimation : MonoBehaviour
         isHd = GetComponent<PlayerAnimation>();
         clearchk = 0;
         defaultPos = transform.localPosition;
-        BcisHd = transform.GetChild(0).GetChild(5).GetComponent<BattleIconBar>();
+        BcisHd = transform.GetChild(0).GetChild((int)sprileLayerOrder.icons).GetComponent<BattleIconBar>();
         BattleCalc.PL.calc();
         BattleCalc.DisplayElementInit(0,null);
     }

@@ -20,7 +20,7 @@ public class ResultMgr : MonoBehaviour {
             GetComponent<RectTransform>().GetChild(0).GetChild(0).GetChild(0).gameObject.SetActive(true);
             // 0 is defeat, 1 uses rarity-marked names from Itemname, 2 uses plain names; any other
             // value leaves the window text unchanged.
-            if (type == 1)
+            if (type == (int)RunRes.Clear)
             {
                 ex.text = Data.D_Stage.Stagelist[MainMgr.isHd.stNo].name
                         + "を冒険し" + Data.D_Stage.NowDist + "mまで到達した";
@@ -34,7 +34,7 @@ public class ResultMgr : MonoBehaviour {
                 }
                 DropItem.text = s;
             }
-            else if (type == 0)
+            else if (type == (int)RunRes.Over)
             {
                 ex.text = Data.D_Stage.Stagelist[MainMgr.isHd.stNo].name
                         +"を冒険し" + Data.D_Stage.NowDist + "mで力尽きた.....\n" +
@@ -42,7 +42,7 @@ public class ResultMgr : MonoBehaviour {
                 Gold.text = string.Empty;
                 DropItem.text = string.Empty;
             }
-            else if (type == 2)
+            else if (type == (int)RunRes.Return)
             {
                 ex.text = Data.D_Stage.Stagelist[MainMgr.isHd.stNo].name
                         +"を冒険し" + Data.D_Stage.NowDist + "mで帰還した";

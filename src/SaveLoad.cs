@@ -106,8 +106,7 @@ public class SaveLoad : MonoBehaviour
     {
         // Zero means no stop time was recorded.
         if (Stoptime == 0) return 0;
-        //１０^７
-        long nowT = System.DateTime.Now.Ticks / 10000000;
+        long nowT = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
 
         long ret = nowT - Stoptime;
         // A clock set backwards would give a negative span, so it is clamped to 0.

@@ -143,7 +143,7 @@ public class T_Equip : MonoBehaviour
 		//所持品数を数える
 		int NOWsum=0;
 		//アイテムリスト作成
-		for (int i = 0; i < 100; i++) {
+		for (int i = 0; i < Player.HaveMax; i++) {
 			if (Data.D_Play.HaveList [i] != -1) {
 				// Only backpack items whose type matches the slot get a bar.
 				if (Data.D_Item.Itemlist [Data.D_Play.HaveList [i]].itype == (It.type)NowSelectNo) {

@@ -175,7 +175,7 @@ public class RuleTests
     [Fact]
     public void TimeAwayRefillsStamina()
     {
-        long now = DateTime.Now.Ticks / 10000000;
+        long now = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
         Assert.Equal(0, SaveLoad.calcStopTime(0));
         Assert.Equal(0, SaveLoad.calcStopTime(now + 100));
         Assert.InRange(SaveLoad.calcStopTime(now - 100), 100, 101);

@@ -49,7 +49,7 @@ public class StaminaTests
     [Fact]
     public void NoStaminaAlertsAndACrystalRefills()
     {
-        long away = DateTime.Now.Ticks / 10000000 - 10;
+        long away = DateTime.Now.Ticks / TimeSpan.TicksPerSecond - 10;
         var host = new Host().Start(1, "\"Stamina\":0,\"StaminaHealTime\":1260,\"Crystal\":1", "\"TutrialCheck\":35,\"StopTime\":" + away)
             .Run("wait 1", "tap StageSelect.Onclick_MainGO", "wait 0.5", "look", "tap AlertView.OnclickHealStamina", "wait 1", "resume", "wait 0.5", "look");
         Assert.Contains("AlertView.title: スタミナが足りません", host.Out.Split("\n\n")[0]);
@@ -61,13 +61,13 @@ public class StaminaTests
     public void PauseStoresTheStopTime()
     {
         var host = new Host().Start(1, "\"Gold\":0", "\"TutrialCheck\":35").Run("wait 1", "pause");
-        Assert.InRange((long)host.Saved("S_system.json")["StopTime"], DateTime.Now.Ticks / 10000000 - 60, DateTime.Now.Ticks / 10000000);
+        Assert.InRange((long)host.Saved("S_system.json")["StopTime"], DateTime.Now.Ticks / TimeSpan.TicksPerSecond - 60, DateTime.Now.Ticks / TimeSpan.TicksPerSecond);
     }
 
     [Fact]
     public void StartRefillsForTheTimeAway()
     {
-        long away = DateTime.Now.Ticks / 10000000 - 500;
+        long away = DateTime.Now.Ticks / TimeSpan.TicksPerSecond - 500;
         var host = new Host().Start(1, "\"Stamina\":2,\"StaminaHealTime\":900", "\"TutrialCheck\":35,\"StopTime\":" + away).Run("wait 0.5", "look");
         Assert.Equal(4, Regex.Matches(host.LastLook, "Display.StaminaBox").Count);
     }
