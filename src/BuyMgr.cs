@@ -241,10 +241,10 @@ public class BuyMgr : MonoBehaviour
 		// comes before the backpack slot search.
 		if (BuyBar.SelectNo != -1 && listtype != 0 && listtype != 8 && Data.D_Play.Gold >= Data.D_Item.Itemlist[BuyBar.SelectNo].Gold)
 		{
-			int check = SearchVacant();
-			if (check != -1)
+			int vacant = SearchVacant();
+			if (vacant != -1)
 			{
-				Data.D_Play.HaveList[check] = BuyBar.SelectNo;
+				Data.D_Play.HaveList[vacant] = BuyBar.SelectNo;
 				Data.D_Play.Gold -= Data.D_Item.Itemlist[BuyBar.SelectNo].Gold;
 				// Half the price goes toward store experience, so a 100-gold item gives 50.
 				StoreLV.isHd.plusStoreLV(Data.D_Item.Itemlist[BuyBar.SelectNo].Gold / 2);

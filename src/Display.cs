@@ -76,7 +76,7 @@ public class Display : MonoBehaviour {
         if (tmpDropNo2 != MainMgr.isHd.tmpdropno)
         {
             tmpDropNo2 = MainMgr.isHd.tmpdropno;
-            itemANimBeat(DropIcon);
+            itemAnimBeat(DropIcon);
         }
     }
 
@@ -85,7 +85,7 @@ public class Display : MonoBehaviour {
     /// Scale goes up by 1.1, 1.1, 1.1, 1.2, then down by the same factors in reverse, so it ends at
     /// its first size unless pulses overlap.
     /// </summary>
-    public void itemANimBeat(GameObject tmp)
+    public void itemAnimBeat(GameObject tmp)
     {
         RectTransform tmpR = tmp.GetComponent<RectTransform>();
         tmpR.localScale = tmpR.localScale * 1.1f;

@@ -39,7 +39,7 @@ public class Itembar : MonoBehaviour {
 	public void onclick(){
 		SelectItemNo = itemNo;
 		SelectListindex = listindex;	
-		T_Equip.insHd.UpdatePram (SelectItemNo);
+		T_Equip.insHd.UpdateParam (SelectItemNo);
 		Bookm = book;
 	}
 

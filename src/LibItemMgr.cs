@@ -52,15 +52,15 @@ public class LibItemMgr : MonoBehaviour {
 	}
 
 	public void AddItemList(int i){
-		GameObject dammy = Instantiate (bar, bar.transform.parent);
-		dammy.SetActive (true);
+		GameObject copy = Instantiate (bar, bar.transform.parent);
+		copy.SetActive (true);
 		// Undiscovered items still get a bar, but with itemNo -1 and no name, so clicking one
 		// clears the panel.
 		if(Data.system.LibraryItemChk[i]>0){
-			dammy.GetComponent<LibItemBar> ().itemNo = i;
-			dammy.transform.GetChild (0).GetComponent<Text> ().text = Data.D_Item.Itemlist [i].Itemname();
+			copy.GetComponent<LibItemBar> ().itemNo = i;
+			copy.transform.GetChild (0).GetComponent<Text> ().text = Data.D_Item.Itemlist [i].Itemname();
 		}else{
-			dammy.GetComponent<LibItemBar> ().itemNo = -1;
+			copy.GetComponent<LibItemBar> ().itemNo = -1;
 		}
 	}
 
@@ -87,8 +87,8 @@ public class LibItemMgr : MonoBehaviour {
 			}
 			DeleteCopyObject (ElRIcon);
 			for (int i = 0; i < Param.ElementNum; i++) {
-				GameObject dummy = CopyObjectatSameParentER ("Sprites/battleicon/element" + i, ElRIcon);
-				dummy.GetComponent<Text> ().text = "" + Data.D_Item.Itemlist [selectitem].ElementResist [i];
+				GameObject copy = CopyObjectatSameParentER ("Sprites/battleicon/element" + i, ElRIcon);
+				copy.GetComponent<Text> ().text = "" + Data.D_Item.Itemlist [selectitem].ElementResist [i];
 			}
 			HP.text = "HP  : " + (int)Data.D_Item.Itemlist[selectitem].maxHP;
 			AT.text = "攻撃: " + (int)Data.D_Item.Itemlist[selectitem].AT;
@@ -129,27 +129,27 @@ public class LibItemMgr : MonoBehaviour {
 	/// </summary>
 	public GameObject CopyObjectatSameParent(string spritepath, GameObject CopyObject)
 	{
-		GameObject dammy = Instantiate (CopyObject);
+		GameObject copy = Instantiate (CopyObject);
 		if (spritepath != "") {
-			dammy.GetComponent<Image> ().sprite = Resources.Load<Sprite>(spritepath);
+			copy.GetComponent<Image> ().sprite = Resources.Load<Sprite>(spritepath);
 		}
-		dammy.GetComponent <RectTransform>().SetParent (CopyObject.GetComponent <RectTransform> ().parent);
-		dammy.GetComponent <RectTransform>().localScale = new Vector3 (1, 1, 1);
-		dammy.SetActive (true);
-		return dammy;
+		copy.GetComponent <RectTransform>().SetParent (CopyObject.GetComponent <RectTransform> ().parent);
+		copy.GetComponent <RectTransform>().localScale = new Vector3 (1, 1, 1);
+		copy.SetActive (true);
+		return copy;
 	}
 	/// <summary>
 	/// Same as the other copy method, except the sprite goes to the copy's first child.
 	/// </summary>
 	public GameObject CopyObjectatSameParentER(string spritepath, GameObject CopyObject)
 	{
-		GameObject dammy = Instantiate (CopyObject);
+		GameObject copy = Instantiate (CopyObject);
 		if (spritepath != "") {
-			dammy.GetComponent <RectTransform> ().GetChild(0).GetComponent<Image> ().sprite = Resources.Load<Sprite>(spritepath);
+			copy.GetComponent <RectTransform> ().GetChild(0).GetComponent<Image> ().sprite = Resources.Load<Sprite>(spritepath);
 		}
-		dammy.GetComponent <RectTransform>().SetParent (CopyObject.GetComponent <RectTransform> ().parent);
-		dammy.GetComponent <RectTransform>().localScale = new Vector3 (1, 1, 1);
-		dammy.SetActive (true);
-		return dammy;
+		copy.GetComponent <RectTransform>().SetParent (CopyObject.GetComponent <RectTransform> ().parent);
+		copy.GetComponent <RectTransform>().localScale = new Vector3 (1, 1, 1);
+		copy.SetActive (true);
+		return copy;
 	}
 }

@@ -89,11 +89,11 @@ public class LibMgr : MonoBehaviour
 		// -1 means no selection; the else branch blanks every field and icon.
 		if (LibBar.SelectNo != -1)
 		{
-			int numm = LibBar.SelectNo;
+			int selectmon = LibBar.SelectNo;
 			DeleteCopyObject(SkIcon);
 			for (int n = 0; n < Param.SkillNum; n++)
 			{
-				if (Data.D_Enemy.Enlist[numm].SkillAttack[n] > 0)
+				if (Data.D_Enemy.Enlist[selectmon].SkillAttack[n] > 0)
 				{
 					// One icon per skill or element whose attack value is above zero; the template
 					// stays hidden.
@@ -103,7 +103,7 @@ public class LibMgr : MonoBehaviour
 			DeleteCopyObject(ElIcon);
 			for (int n = 0; n < Param.ElementNum; n++)
 			{
-				if (Data.D_Enemy.Enlist[numm].ElementAttack[n] > 0)
+				if (Data.D_Enemy.Enlist[selectmon].ElementAttack[n] > 0)
 				{
 					CopyObjectatSameParent("Sprites/battleicon/element" + n, ElIcon);
 				}
@@ -114,21 +114,21 @@ public class LibMgr : MonoBehaviour
 				// Resist icons are made for every element, with the resist value written in the
 				// copy's Text.
 				GameObject reco = CopyObjectatSameParentER("Sprites/battleicon/element" + n, ElRIcon);
-				reco.GetComponent<Text>().text = "" + Data.D_Enemy.Enlist[numm].ElementResist[n];
+				reco.GetComponent<Text>().text = "" + Data.D_Enemy.Enlist[selectmon].ElementResist[n];
 			}
-			HP.text = "HP  : " + (int)Data.D_Enemy.Enlist[numm].maxHP;
-			AT.text = "攻撃: " + (int)Data.D_Enemy.Enlist[numm].AT;
-			DE.text = "防御: " + (int)Data.D_Enemy.Enlist[numm].DE;
-			LK.text = "幸運: " + (int)Data.D_Enemy.Enlist[numm].LK;
-			SP.text = "敏捷: " + (int)Data.D_Enemy.Enlist[numm].SP;
-			IT.text = "精神: " + (int)Data.D_Enemy.Enlist[numm].IT;
-			name.text = Data.D_Enemy.Enlist[numm].name;
-			exp.text = "" + Data.D_Enemy.Enlist[numm].exp;
+			HP.text = "HP  : " + (int)Data.D_Enemy.Enlist[selectmon].maxHP;
+			AT.text = "攻撃: " + (int)Data.D_Enemy.Enlist[selectmon].AT;
+			DE.text = "防御: " + (int)Data.D_Enemy.Enlist[selectmon].DE;
+			LK.text = "幸運: " + (int)Data.D_Enemy.Enlist[selectmon].LK;
+			SP.text = "敏捷: " + (int)Data.D_Enemy.Enlist[selectmon].SP;
+			IT.text = "精神: " + (int)Data.D_Enemy.Enlist[selectmon].IT;
+			name.text = Data.D_Enemy.Enlist[selectmon].name;
+			exp.text = "" + Data.D_Enemy.Enlist[selectmon].exp;
 			// A negative DropItem1No means no drop, so the drop is left empty as on an unbought page.
-			if (Data.D_Enemy.Enlist[numm].DropItem1No >= 0)
+			if (Data.D_Enemy.Enlist[selectmon].DropItem1No >= 0)
 			{
-				itemname.text = Data.D_Item.Itemlist[Data.D_Enemy.Enlist[numm].DropItem1No].Itemname();
-				img.setItem(Data.D_Enemy.Enlist[numm].DropItem1No);
+				itemname.text = Data.D_Item.Itemlist[Data.D_Enemy.Enlist[selectmon].DropItem1No].Itemname();
+				img.setItem(Data.D_Enemy.Enlist[selectmon].DropItem1No);
 			}
 			else
 			{

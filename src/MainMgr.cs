@@ -299,11 +299,11 @@ public class MainMgr : MonoBehaviour {
         // once the temporary list holds HaveMax items.
         if (pr <= (5.0+System.Math.Min(10.0,System.Math.Log10(PL.LK)*2.0))&&Data.D_Enemy.Enlist[Ob_Enemy.isHd.EnId].DropItem1No!=-1&&tmpdropno<Player.HaveMax)
         {
-            var getitemAnimetion = Instantiate(Resources.Load("Prefabs/Animation/drop")) as GameObject;
-            getitemAnimetion.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0,1,1);
-            getitemAnimetion.transform.localPosition = Ob_Enemy.isHd.transform.parent.localPosition;
-            getitemAnimetion.transform.localPosition += new Vector3(0.2f, 0f, 0);
-            getitemAnimetion.transform.GetChild(0).GetComponent<Animation>().Play();
+            var dropAnimation = Instantiate(Resources.Load("Prefabs/Animation/drop")) as GameObject;
+            dropAnimation.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0,1,1);
+            dropAnimation.transform.localPosition = Ob_Enemy.isHd.transform.parent.localPosition;
+            dropAnimation.transform.localPosition += new Vector3(0.2f, 0f, 0);
+            dropAnimation.transform.GetChild(0).GetComponent<Animation>().Play();
             tmpDroplist[tmpdropno] = Data.D_Enemy.Enlist[Ob_Enemy.isHd.EnId].DropItem1No;
             tmpdropno++;
         }
@@ -311,7 +311,7 @@ public class MainMgr : MonoBehaviour {
     public void Onclick()
     {
         ClickTime = 1.0f;
-        changeButtleIcon();
+        changeBattleIcon();
     }
 
     public void OnClickHeal()
@@ -337,7 +337,7 @@ public class MainMgr : MonoBehaviour {
         }
         changeHealIcon();
     }
-    public void changeButtleIcon()
+    public void changeBattleIcon()
     {
         if (Data.D_Play.Equip[(int)kind.kind_weapon] != -1)
         {
@@ -498,7 +498,7 @@ public class MainMgr : MonoBehaviour {
         efAudio.isHd.ChangeBGM("Battle");
 
         changeHealIcon();
-        changeButtleIcon();
+        changeBattleIcon();
         BattleBar.SetActive(true);
 
         Tabt.text = "帰還";
@@ -575,10 +575,10 @@ public class MainMgr : MonoBehaviour {
     }
     public static void StaminaHeal()
     {
-        long racalc = SaveLoad.calcStopTime(Data.system.StopTime);
-        if (racalc > 0)
+        long elapsed = SaveLoad.calcStopTime(Data.system.StopTime);
+        if (elapsed > 0)
         {
-            Data.D_Play.StaminaHealTime -= (int)racalc;
+            Data.D_Play.StaminaHealTime -= (int)elapsed;
             if (Data.D_Play.StaminaHealTime < 0)
             {
                 Data.D_Play.StaminaHealTime = 0;
@@ -723,7 +723,7 @@ public class Ob_Enemy : MonoBehaviour
     public Slider HPslider;
     public BattleIconBar BcisHd;
     public user EN = new user();
-    float Destroyiinterval = 1f;
+    float Destroyinterval = 1f;
     float DestroyMoveinterval = 0.05f;
     int Destroychk = 0;
 
@@ -769,8 +769,8 @@ public class Ob_Enemy : MonoBehaviour
     }
     public void SwordAnim(int type)
     {
-        var swordAnimetion = Instantiate(Resources.Load("Prefabs/Animation/swordAnim" + type + "")) as GameObject;
-        swordAnimetion.transform.localPosition = Ob_Enemy.isHd.transform.parent.localPosition + new Vector3(0.2f, 0.2f, 0);
+        var swordAnimation = Instantiate(Resources.Load("Prefabs/Animation/swordAnim" + type + "")) as GameObject;
+        swordAnimation.transform.localPosition = Ob_Enemy.isHd.transform.parent.localPosition + new Vector3(0.2f, 0.2f, 0);
         Ob_Enemy.isHd.GetComponent<Animation>().Play();
     }
     public void dest(int mode)
@@ -815,13 +815,13 @@ public class Ob_Enemy : MonoBehaviour
                 Move();
             }
             GetComponent<BoxCollider2D>().enabled = false;
-            GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, Destroyiinterval);
-            if (Destroyiinterval <= 0)
+            GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, Destroyinterval);
+            if (Destroyinterval <= 0)
             {
 
                 Destroy(transform.parent.gameObject);
             }
-            Destroyiinterval -= Time.deltaTime;
+            Destroyinterval -= Time.deltaTime;
             DestroyMoveinterval -= Time.deltaTime;
         }
         if (Destroychk == 2)//死ぬ消滅
@@ -833,12 +833,12 @@ public class Ob_Enemy : MonoBehaviour
                 DestroyMoveinterval = 0.05f;
                 transform.parent.localPosition += new Vector3(0.4f, 0.15f, 0);
             }
-            if (Destroyiinterval <= 0)
+            if (Destroyinterval <= 0)
             {
 
                 Destroy(transform.parent.gameObject);
             }
-            Destroyiinterval -= Time.deltaTime;
+            Destroyinterval -= Time.deltaTime;
             DestroyMoveinterval -= Time.deltaTime;
         }
 
@@ -947,9 +947,9 @@ public class PlayerAnimation : MonoBehaviour
     }
     public void HealAnim()
     {
-        var swordAnimetion = Instantiate(Resources.Load("Prefabs/Animation/heal"), transform.parent) as GameObject;
+        var healAnimation = Instantiate(Resources.Load("Prefabs/Animation/heal"), transform.parent) as GameObject;
 
-        swordAnimetion.transform.localPosition -= new Vector3(0.4f, 0f, 0f);
+        healAnimation.transform.localPosition -= new Vector3(0.4f, 0f, 0f);
     }
     void OnCollisionEnter2D(Collision2D collision)
     {

@@ -9,7 +9,7 @@ public class StageOpening : MonoBehaviour
 {
 	//ステージ開始時説明バー
 	public GameObject TalkBar, InputCanvas;
-	GameObject tmp;
+	GameObject lastBar;
 	public InputField nameinputField;
 	public StageOpening isHd;
 	public int talkstep;
@@ -238,16 +238,16 @@ public class StageOpening : MonoBehaviour
 		
 	//会話バー生成
 	public void CreateTalkBar(string talk,int faceNo){
-		tmp = Instantiate (TalkBar);
-		tmp.transform.GetChild (1).GetChild (0).GetComponent<Text> ().text = talk;
+		lastBar = Instantiate (TalkBar);
+		lastBar.transform.GetChild (1).GetChild (0).GetComponent<Text> ().text = talk;
 		// faceNo selects sprite "Sprites/face/face" + faceNo, so 0 loads face0.
-		tmp.transform.GetChild (0).GetChild (0).GetComponent<Image> ().sprite = Resources.Load<Sprite>("Sprites/face/face"+faceNo);
-		tmp.transform.SetParent (TalkBar.transform.parent);
-		tmp.transform.localScale = new Vector3(1,1,1);
-		tmp.SetActive (true);
-		tmp.transform.SetSiblingIndex (0);
+		lastBar.transform.GetChild (0).GetChild (0).GetComponent<Image> ().sprite = Resources.Load<Sprite>("Sprites/face/face"+faceNo);
+		lastBar.transform.SetParent (TalkBar.transform.parent);
+		lastBar.transform.localScale = new Vector3(1,1,1);
+		lastBar.SetActive (true);
+		lastBar.transform.SetSiblingIndex (0);
 
-		// UpdateC runs 0.2 s later and reads tmp, so a second bar created within that time
+		// UpdateC runs 0.2 s later and reads lastBar, so a second bar created within that time
 		// redirects it to the newer bar's parent.
 		Invoke ("UpdateC",0.2f);
 
@@ -256,8 +256,8 @@ public class StageOpening : MonoBehaviour
 	/// Toggles the parent off and on to make the layout rebuild with the new bar.
 	/// </summary>
 	public void UpdateC(){
-		tmp.transform.parent.gameObject.SetActive (false);
-		tmp.transform.parent.gameObject.SetActive (true);
+		lastBar.transform.parent.gameObject.SetActive (false);
+		lastBar.transform.parent.gameObject.SetActive (true);
 	}
 		
 	/// <summary>

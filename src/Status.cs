@@ -66,8 +66,8 @@ public class Status : MonoBehaviour {
 				for (int i = 0; i < Param.ElementNum; i++) {
 					// Every element gets a resistance entry, even at zero, unlike the attack icons
 					// above.
-					GameObject NEWER = CopyObjectatSameParentER("Sprites/battleicon/element"+i,ElRIcon);
-					NEWER.GetComponent<Text>().text = string.Empty + Data.D_Play.ElementResist[i];
+					GameObject copy = CopyObjectatSameParentER("Sprites/battleicon/element"+i,ElRIcon);
+					copy.GetComponent<Text>().text = string.Empty + Data.D_Play.ElementResist[i];
 				}
 			}
 		}
@@ -89,27 +89,27 @@ public class Status : MonoBehaviour {
 	/// with the world transform kept.
 	/// </summary>
 	public GameObject CopyObjectatSameParent(string spritepath, GameObject CopyObject){
-		GameObject NEWSK = Instantiate (CopyObject);
+		GameObject copy = Instantiate (CopyObject);
 		if (spritepath != string.Empty) {
-			NEWSK.GetComponent<Image> ().sprite = Resources.Load<Sprite> (spritepath);
+			copy.GetComponent<Image> ().sprite = Resources.Load<Sprite> (spritepath);
 		}
-		NEWSK.GetComponent<RectTransform> ().SetParent (CopyObject.GetComponent<RectTransform> ().parent);
-		NEWSK.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-		NEWSK.SetActive (true);
-		return NEWSK;
+		copy.GetComponent<RectTransform> ().SetParent (CopyObject.GetComponent<RectTransform> ().parent);
+		copy.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+		copy.SetActive (true);
+		return copy;
 	}
 	/// <summary>
 	/// The sprite goes on child 0, leaving the root Text free for the value.
 	/// </summary>
 	public GameObject CopyObjectatSameParentER(string spritepath, GameObject CopyObject){
-		GameObject NEWER = Instantiate (CopyObject);
+		GameObject copy = Instantiate (CopyObject);
 		if (spritepath != string.Empty) {
-			NEWER.GetComponent<RectTransform> ().GetChild (0).GetComponent<Image>().sprite = Resources.Load<Sprite> (spritepath);
+			copy.GetComponent<RectTransform> ().GetChild (0).GetComponent<Image>().sprite = Resources.Load<Sprite> (spritepath);
 		}
-		NEWER.GetComponent<RectTransform> ().SetParent (CopyObject.GetComponent<RectTransform> ().parent);
-		NEWER.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-		NEWER.SetActive (true);
-		return NEWER;
+		copy.GetComponent<RectTransform> ().SetParent (CopyObject.GetComponent<RectTransform> ().parent);
+		copy.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+		copy.SetActive (true);
+		return copy;
 	}
 
 	public void togglechange(int a){

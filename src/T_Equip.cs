@@ -126,15 +126,15 @@ public class T_Equip : MonoBehaviour
 	/// Opens the item picker for one slot; the button number is both the slot index and the item
 	/// type cast to It.type.
 	/// </summary>
-	public void ChangeEquipViewOn(int BuutonNo){
+	public void ChangeEquipViewOn(int ButtonNo){
 
-		NowSelectNo = BuutonNo;
+		NowSelectNo = ButtonNo;
 		EquipList.SetActive (false);
 		EquipChangeList.SetActive (true);
 		ExplaneView.SetActive (true);
-		if (Data.D_Play.Equip [BuutonNo] != -1) {
-			NowItem.text = Data.D_Item.Itemlist [Data.D_Play.Equip [BuutonNo]].Itemname();
-			Nowimage.setItem (Data.D_Play.Equip [BuutonNo]);
+		if (Data.D_Play.Equip [ButtonNo] != -1) {
+			NowItem.text = Data.D_Item.Itemlist [Data.D_Play.Equip [ButtonNo]].Itemname();
+			Nowimage.setItem (Data.D_Play.Equip [ButtonNo]);
 		} else {
 			NowItem.text = "なし";
 			Nowimage.removeItem ();
@@ -147,14 +147,14 @@ public class T_Equip : MonoBehaviour
 			if (Data.D_Play.HaveList [i] != -1) {
 				// Only backpack items whose type matches the slot get a bar.
 				if (Data.D_Item.Itemlist [Data.D_Play.HaveList [i]].itype == (It.type)NowSelectNo) {
-					GameObject j =
+					GameObject bar =
 						Instantiate (ItemBar);
-					j.GetComponent <RectTransform>().SetParent (ItemBar.GetComponent <RectTransform> ().parent);
-					j.SetActive (true);
-					j.GetComponent <RectTransform>().localScale = new Vector3 (0.95f, 1, 1);
-					j.GetComponent<Itembar> ().itemNo = Data.D_Play.HaveList [i];
-					j.GetComponent<Itembar> ().listindex = i;
-					j.GetComponent<Itembar> ().book = Data.D_Play.HaveBookM[i];
+					bar.GetComponent <RectTransform>().SetParent (ItemBar.GetComponent <RectTransform> ().parent);
+					bar.SetActive (true);
+					bar.GetComponent <RectTransform>().localScale = new Vector3 (0.95f, 1, 1);
+					bar.GetComponent<Itembar> ().itemNo = Data.D_Play.HaveList [i];
+					bar.GetComponent<Itembar> ().listindex = i;
+					bar.GetComponent<Itembar> ().book = Data.D_Play.HaveBookM[i];
 					NOWsum++;
 				}
 
@@ -177,7 +177,7 @@ public class T_Equip : MonoBehaviour
 	/// Previews swapping the current slot's item for selectNo; -1 means taking the item off without
 	/// a replacement.
 	/// </summary>
-	public void UpdatePram(int selectNo){
+	public void UpdateParam(int selectNo){
 
 		//文字で説明
 		if (selectNo >= 0) {
@@ -304,7 +304,7 @@ public class T_Equip : MonoBehaviour
 		EquipChangeList.SetActive (false);
 		ExplaneView.SetActive (false);
 		//ここでもとに戻す
-		UpdatePram (Data.D_Play.Equip [NowSelectNo]);
+		UpdateParam (Data.D_Play.Equip [NowSelectNo]);
 		Nextimage.removeItem ();
 		NextItem.text = "なし";
 	}
@@ -318,16 +318,16 @@ public class T_Equip : MonoBehaviour
 		// Taking off without a replacement needs a free backpack slot, or the worn item would have
 		// nowhere to go.
 		if (Itembar.SelectListindex == -1) {
-			int toi = BuyMgr.SearchVacant ();
-			if (toi == -1) {
+			int vacant = BuyMgr.SearchVacant ();
+			if (vacant == -1) {
 				AlertView.Create(1, "リュックがいっぱいです", "装備を外せません");
 				return;
 			}
 		}
 		// The worn item and its book value are kept here before the slot is overwritten, then
 		// written into the backpack entry that was picked or freed.
-		int dammy = Data.D_Play.Equip [NowSelectNo];
-		int dammyBook = Data.D_Play.EquipBookM [NowSelectNo];
+		int worn = Data.D_Play.Equip [NowSelectNo];
+		int wornBook = Data.D_Play.EquipBookM [NowSelectNo];
 		if (Itembar.SelectListindex == -1) {
 			for (int i = 0; i < Player.HaveMax; i++) {
 				if (Data.D_Play.HaveList [i] == -1) {
@@ -347,15 +347,15 @@ public class T_Equip : MonoBehaviour
 			// Without a picked backpack entry, the slot's book value goes back to 0.
 			Data.D_Play.EquipBookM [NowSelectNo] = 0;
 		}
-		Data.D_Play.HaveList [Itembar.SelectListindex] = dammy;
-		Data.D_Play.HaveBookM [Itembar.SelectListindex] = dammyBook;
+		Data.D_Play.HaveList [Itembar.SelectListindex] = worn;
+		Data.D_Play.HaveBookM [Itembar.SelectListindex] = wornBook;
 
         // The skill and element totals are rebuilt before the screen refreshes.
         SkillElChange();
 
         onclickCansel ();
 		MainMgr.isHd.changeHealIcon ();
-		MainMgr.isHd.changeButtleIcon ();
+		MainMgr.isHd.changeBattleIcon ();
 		CreateEquip ();
 	}
 	/// <summary>
@@ -375,9 +375,9 @@ public class T_Equip : MonoBehaviour
 					}
 				}
 				if (index != -1) {
-					int dammy = Data.D_Play.Equip [i];
+					int worn = Data.D_Play.Equip [i];
 					Data.D_Play.Equip [i] = -1;
-					Data.D_Play.HaveList [index] = dammy;
+					Data.D_Play.HaveList [index] = worn;
 					Data.D_Play.HaveBookM [index]= Data.D_Play.EquipBookM [i];
 					Data.D_Play.EquipBookM [i] = 0;
 				}
@@ -386,7 +386,7 @@ public class T_Equip : MonoBehaviour
         SkillElChange();
         onclickCansel ();
 		MainMgr.isHd.changeHealIcon ();
-		MainMgr.isHd.changeButtleIcon ();
+		MainMgr.isHd.changeBattleIcon ();
 		CreateEquip ();
 	}
     /// <summary>

@@ -16,10 +16,10 @@ public class efMoveBg : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float sizeChangeY = Bg.GetComponent<RectTransform>().sizeDelta.x;
+        float width = Bg.GetComponent<RectTransform>().sizeDelta.x;
         // Once Bg has scrolled one full width to the left it is destroyed and Bg2 takes its place,
         // so two tiles always cover the view.
-        if (Bg.GetComponent<RectTransform>().localPosition.x <= -sizeChangeY)
+        if (Bg.GetComponent<RectTransform>().localPosition.x <= -width)
         {
             Destroy(Bg.gameObject);
             Bg = Bg2;
@@ -31,7 +31,7 @@ public class efMoveBg : MonoBehaviour
             newbg.name = Bg.name;
             Bg2 = newbg.GetComponent<Image>();
             // The copy sits exactly one width to the right of Bg, so the tiles join without a gap.
-            Bg2.GetComponent<RectTransform>().localPosition = Bg.GetComponent<RectTransform>().localPosition + new Vector3(sizeChangeY, 0, 0);
+            Bg2.GetComponent<RectTransform>().localPosition = Bg.GetComponent<RectTransform>().localPosition + new Vector3(width, 0, 0);
         }
         // Moves 0.1 units per frame, so scroll speed follows frame rate.
         Bg.GetComponent<RectTransform>().localPosition -= new Vector3(0.1f, 0, 0);

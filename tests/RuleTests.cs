@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, called in process on the loaded tables.</summary>
+/// <summary>The game's rules, called in process on the loaded tables.</summary>
 public class RuleTests
 {
     static RuleTests()
