@@ -99,7 +99,7 @@ public static class Scene
         return icon;
     }
 
-    /// <summary>Element and condition icons: child 5 of a character's sprite (sprileLayerOrder.icons).</summary>
+    /// <summary>Element and condition icons: child 5 of a character's sprite (spriteLayerOrder.icons).</summary>
     static void IconBar(Transform sprite)
     {
         var layers = Go("Layers", sprite);

@@ -60,7 +60,7 @@ public enum SKILL
 /// <summary>
 /// Child indexes under a character's sprite; the battle icon bar is child 5.
 /// </summary>
-public enum sprileLayerOrder
+public enum spriteLayerOrder
 {
     icons = 5
 }

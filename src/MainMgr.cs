@@ -748,7 +748,7 @@ public class Ob_Enemy : MonoBehaviour
         EN.Encalc(EnId, System.Math.Max(1f, ((Data.D_Stage.NowDist - 90f) / 30f)));
         HP = Data.D_Enemy.Enlist[EnId].maxHP;
         GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Monster/mon" + EnId);
-        BcisHd = transform.GetChild(0).GetChild((int)sprileLayerOrder.icons).GetComponent<BattleIconBar>();
+        BcisHd = transform.GetChild(0).GetChild((int)spriteLayerOrder.icons).GetComponent<BattleIconBar>();
         BattleCalc.EN.Encalc(EnId, System.Math.Max(1f, ((Data.D_Stage.NowDist - 100f) / 100f)));
         BattleCalc.DisplayElementInit(1, BcisHd);
         
@@ -882,7 +882,7 @@ public class PlayerAnimation : MonoBehaviour
         isHd = GetComponent<PlayerAnimation>();
         clearchk = 0;
         defaultPos = transform.localPosition;
-        BcisHd = transform.GetChild(0).GetChild((int)sprileLayerOrder.icons).GetComponent<BattleIconBar>();
+        BcisHd = transform.GetChild(0).GetChild((int)spriteLayerOrder.icons).GetComponent<BattleIconBar>();
         BattleCalc.PL.calc();
         BattleCalc.DisplayElementInit(0,null);
     }
